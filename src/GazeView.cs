@@ -3,7 +3,6 @@ using System.IO;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Boomlagoon.JSON;
 using System.Threading;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
 
-using CloudstoySample; //パクリサンプル
 using System;
 
 using System.IO;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cloudstoy;
 using UnityEngine.SceneManagement;
 
 public class button_start_assessment : MonoBehaviour

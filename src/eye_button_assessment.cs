@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Cloudstoy;
 
 // シーン「TitleScene」で使用
 // CanvasにBox_Coutである視線を集中させるボタンに使用される

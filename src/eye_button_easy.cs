@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Cloudstoy;
 
 public class eye_button_easy : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GUIAnimatorFREE;
 using UnityEngine.UI;
 
 using XCharts.Runtime;

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SaveScore : MonoBehaviour
+{
+    // ラウンドが終わったら GazeView が true にする
+    public static bool Game_End;
+}
