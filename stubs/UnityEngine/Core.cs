@@ -73,7 +73,9 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
-            var c = (Component)Activator.CreateInstance(type);
+            // As in Unity, a script without a parameterless constructor is made without running one.
+            var c = (Component)(type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type)
+                : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type));
             c.go = this;
             components.Add(c);
             Host.Added(c);

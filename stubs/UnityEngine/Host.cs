@@ -522,7 +522,7 @@ namespace UnityEngine
             var canvas = target.GetComponentInParent<Canvas>();
             if (canvas == null) return false;
             if (!canvas.enabled) { Output("(not reached: canvas " + canvas.name + " is hidden)"); return true; }
-            var cover = FindObjects<Canvas>().FirstOrDefault(c => c.enabled && c.sortingOrder > canvas.sortingOrder && c.GetComponent<UI.GraphicRaycaster>() != null);
+            var cover = FindObjects<Canvas>().FirstOrDefault(c => c.enabled && c.sortingOrder > canvas.sortingOrder && c.GetComponent<UI.GraphicRaycaster>() != null && c.GetComponent<UI.Image>() != null);
             if (cover != null) { Output("(not reached: covered by " + cover.name + ")"); return true; }
             return false;
         }
