@@ -148,6 +148,12 @@ public static class Start
             }
         }
         var p = g.transform.position;
-        return s + string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z);
+        s += string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z);
+        if (g.GetComponent<Collider>() != null && Camera.main != null)
+        {
+            var sp = Camera.main.WorldToScreenPoint(p);
+            s += string.Format(CultureInfo.InvariantCulture, " screen ({0:0}, {1:0})", sp.x, sp.y);
+        }
+        return s;
     }
 }
