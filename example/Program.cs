@@ -43,6 +43,7 @@ public static class Start
         string name = pendingScene;
         pendingScene = null;
         Host.Load(name);
+        Host.Frame();
     }
 
     public static void Execute(string line)

@@ -17,20 +17,20 @@ public sealed class Game : IDisposable
     readonly StringBuilder log = new StringBuilder();
 
     public string Data => Path.Combine(Root, "EyeMoT3DG00_Data");
-    public string Home => Path.Combine(Root, "home");
+    public static readonly string Home = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
     public string Documents => Path.Combine(Home, "EYEMOT_SYSTEM", "EYEMOT3DG00");
     public string Log => log.ToString();
 
     public Game(string scene = null, bool accept = true)
     {
         Directory.CreateDirectory(Path.Combine(Data, "StreamingAssets"));
-        Directory.CreateDirectory(Home);
+        foreach (var made in new[] { Path.Combine(Home, "EYEMOT_SYSTEM"), Path.Combine(Home, "Desktop", "EyeMoT_設定") })
+            if (Directory.Exists(made)) Directory.Delete(made, true);
         File.Copy(Path.Combine(Repo, "src", "StreamingAssets", "Localize.csv"), Path.Combine(Data, "StreamingAssets", "Localize.csv"));
         var helper = Path.Combine(Root, "EyeMoTMouse");
         Directory.CreateDirectory(helper);
         foreach (var f in Directory.GetFiles(Path.Combine(Repo, "build", "EyeMoTMouse")))
             File.Copy(f, Path.Combine(helper, Path.GetFileName(f)));
-        Environment.SetEnvironmentVariable("HOME", Home);
         Environment.SetEnvironmentVariable("EYEMOT_DATA", Data);
         Directory.SetCurrentDirectory(Root);
         Application.persistentDataPath = Path.Combine(Root, "persistent");
