@@ -192,7 +192,8 @@ public static class Scenes
             .Set("AttentionStateNum_Text", Text("AttentionNumText", game, "", -450, -350));
         Button("AttentionNumMinus", game, () => om.AttentionSliderValueChange_Button(-1), -200, -350);
         Button("AttentionNumPlus", game, () => om.AttentionSliderValueChange_Button(1), 0, -350);
-        var dwellAttention = Slider("DwellAttention", game, 0, 1, true, 300, -350);
+        // Reset_of_Number and PlayerChanged look up its label from any tab, so it stands outside them.
+        var dwellAttention = Slider("DwellAttention", t, 0, 1, true, 300, -350);
         Text("Label", dwellAttention.transform, "注視アニメーション");
         Text("State", dwellAttention.transform);
         dwellAttention.onValueChanged.AddListener(_ => om.DwellAttentionSliderEventChange());
