@@ -217,7 +217,12 @@ public static class Scenes
         Text("State", enable.transform);
         Button("GazeTraceEnableButton", game, om.GazeTraceEnbleSlider_Change, 200, 300);
         var keys = new[] { "BLACK", "RED", "YELLOW", "MAGENTA", "GREEN", "CYAN", "BLUE", "WHITE" };
-        om.Set("gazeTraceEnable_Slider", enable).Set("gazeTraceColor_Dropdown", Dropdown("GazeTraceColor", game, 0, 250))
+        var colour = Dropdown("GazeTraceColor", game, 0, 250);
+        colour.template = Ui("Item", colour.transform).Inactive();
+        Image("Item Background", colour.template.transform);
+        Image("Item Colour", colour.template.transform);
+        colour.template.AddComponent<GazeTraceDropdownITem>();
+        om.Set("gazeTraceEnable_Slider", enable).Set("gazeTraceColor_Dropdown", colour)
             .Set("gazeTraceTime_Slider", Slider("GazeTraceTime", game, 0, 1, false, 0, 200))
             .Set("gazeTraceTime_Btn", new[] { Button("GazeTraceTimeMinus", game, null, -200, 200), Button("GazeTraceTimePlus", game, null, 200, 200) })
             .Set("gazeTraceTime_Text", Text("GazeTraceTimeText", game, "", -300, 200))

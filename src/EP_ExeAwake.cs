@@ -223,14 +223,14 @@ public class EP_ExeAwake : MonoBehaviour
     public async void PositionManager_Start(EP_PositionManager ep)
     {
         ep_pm = ep;
-        await cmdprocess.StandardInput.WriteAsync("EyeTracker_Name");
+        await cmdprocess.StandardInput.WriteLineAsync("EyeTracker_Name");
         await Task.Delay(100);
-        await cmdprocess.StandardInput.WriteAsync("PositionStart");
+        await cmdprocess.StandardInput.WriteLineAsync("PositionStart");
     }
 
     public async void PositionManager_End()
     {
-        await cmdprocess.StandardInput.WriteAsync("PositionEnd");
+        await cmdprocess.StandardInput.WriteLineAsync("PositionEnd");
     }
 
     private void TobiiDataSepManage(string msg)

@@ -62,6 +62,12 @@ public class EP_PositionManager : MonoBehaviour
         // Messages that arrive before Start leave main_thread null.
         main_thread = SynchronizationContext.Current;
         Init_TobiiDataManage();
+        FindObjectOfType<EP_ExeAwake>().PositionManager_Start(this);
+    }
+
+    void OnDestroy()
+    {
+        FindObjectOfType<EP_ExeAwake>().PositionManager_End();
     }
 
     void OnApplicationQuit()

@@ -21,6 +21,8 @@ public class ErrorTextOutputer : MonoBehaviour
         errorTextList.Add(log);
     }
 
+    void OnApplicationQuit() => OutputLogData();
+
     void OutputLogData()
     {
         if (errorTextList == null) { return; }

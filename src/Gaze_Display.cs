@@ -49,7 +49,7 @@ public class Gaze_Display : MonoBehaviour
     {
         icon_Transform = move_Icon.GetComponent<RectTransform>();
 
-        Is_Enable = SaveGame.Load<bool>("GazeView_Enable", false);
+        Is_Enable = SaveGame.Load<bool>("GazeView", false);
         canvas.enabled = Is_Enable;
 
         var num = SaveGame.Load<int>("GazeView_Sprite_Num", 0);

@@ -11,6 +11,7 @@ public class Sample_SerialComunicate : MonoBehaviour
     void Start()
     {
         SerialPort port = new SerialPort("COM5",9600);
+        port.Open();
 
         port.WriteLine("areyouswich");
         Debug.Log(port.ReadLine());

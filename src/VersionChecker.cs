@@ -18,6 +18,9 @@ public class VersionChecker : MonoBehaviour
 	// Start is called before the first frame update
 	void Start()
 	{
+		if (onceOnlyLoad_bool) return;
+		onceOnlyLoad_bool = true;
+		StartCoroutine(VersionCheck());
 	}
 
 	/// <summary>

@@ -58,6 +58,13 @@ public sealed class Game : IDisposable
     public T Get<T>(string path) => Find(path).GetComponent<T>();
     public string Show(string path) => Start.Show(Find(path));
 
+    /// <summary>Runs frames until the condition holds (another process answers in its own time).</summary>
+    public bool WaitFor(Func<bool> condition, float seconds = 10)
+    {
+        for (float t = 0; t < seconds && !condition(); t += Host.FrameTime) Host.Frame();
+        return condition();
+    }
+
     /// <summary>Puts the pointer on a world point as the main camera sees it.</summary>
     public void Aim(Vector3 world)
     {

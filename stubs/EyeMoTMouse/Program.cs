@@ -2,7 +2,7 @@
 // helper's code). It prints "StartUp", then reads command lines from the game: mouse_on/mouse_off
 // (answered 0/1), PosZ, EyeTracker_Name (answered "Tobii_<device>"), PositionStart (replays the
 // tracker lines of the samples file EYEMOT_HELPER_SAMPLES, one every 1/rate s, rate = first
-// argument), PositionEnd and exit.
+// argument), PositionEnd and exit. What it is sent is echoed on its error output.
 using System;
 using System.IO;
 using System.Threading;
@@ -19,6 +19,7 @@ static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
+            Console.Error.WriteLine("EyeMoTMouse got: " + line);
             switch (line.Trim())
             {
                 case "mouse_on": Say("0"); break;

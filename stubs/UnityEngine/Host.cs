@@ -17,6 +17,10 @@ namespace UnityEngine
     public static class Host
     {
         public const float FrameTime = 0.02f;
+        /// <summary>Frames keep pace with the clock, as the player's do (helper and devices run in real time).</summary>
+        public static bool RealTime = true;
+        static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        static double nextFrameAt;
         public static Action<string> Output = Console.WriteLine;
         public static readonly Dictionary<string, int> Layers = new Dictionary<string, int>
         {
@@ -64,6 +68,12 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            if (RealTime)
+            {
+                double now = clock.Elapsed.TotalSeconds;
+                if (now < nextFrameAt) Thread.Sleep((int)((nextFrameAt - now) * 1000));
+                nextFrameAt = Math.Max(now, nextFrameAt) + FrameTime;
+            }
             SynchronizationContext.SetSynchronizationContext(context);
             frameCount++;
             time += FrameTime;

@@ -189,7 +189,9 @@ namespace TMPro
 
     public class TextMeshProUGUI : TMP_Text { }
 
-    public class TMP_Dropdown : Selectable
+    /// <summary>A click opens the list: one copy of the item template per option, named
+    /// "Item i: text"; a chosen value closes it.</summary>
+    public class TMP_Dropdown : Selectable, UnityEngine.EventSystems.IPointerClickHandler
     {
         public class OptionData
         {
@@ -202,6 +204,8 @@ namespace TMPro
 
         public TMP_Text captionText;
         public Image captionImage;
+        public GameObject template;
+        GameObject list;
         public List<OptionData> options = new List<OptionData>();
         public DropdownEvent onValueChanged = new DropdownEvent();
         int current;
@@ -214,7 +218,23 @@ namespace TMPro
                 if (value == current || options.Count == 0) return;
                 current = Mathf.Clamp(value, 0, options.Count - 1);
                 RefreshShownValue();
+                if (list != null) Destroy(list);
                 onValueChanged.Invoke(current);
+            }
+        }
+
+        public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
+        {
+            if (list != null) { Destroy(list); return; }
+            if (template == null) return;
+            list = new GameObject("Dropdown List", typeof(RectTransform));
+            list.transform.SetParent(transform, false);
+            for (int i = 0; i < options.Count; i++)
+            {
+                var item = Instantiate(template);
+                item.name = "Item " + i + ": " + options[i].text;
+                item.transform.SetParent(list.transform, false);
+                item.SetActive(true);
             }
         }
 
