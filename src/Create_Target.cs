@@ -52,9 +52,9 @@ public class Create_Target : MonoBehaviour
             return;
         }
         Generate = false;
-        targets.RemoveAll(t => t == null);
+        // target_count は風船が消えたその場で減る（Destroy はフレームの終わりなので数えない）
         int count = Option_Manager.BalloonAppearanceMode == 0 ? Option_Manager.CreateTargetNum_Pop : 1;
-        while (targets.Count < count)
+        while (Manager.target_count < count)
         {
             if (!Create())
             {
@@ -97,7 +97,8 @@ public class Create_Target : MonoBehaviour
         GameObject target = Instantiate(target_Prefab[Mathf.Clamp(Option_Manager.TargetType, 0, target_Prefab.Length - 1)], pos, Quaternion.identity);
         target.transform.localScale = Vector3.Scale(target.transform.localScale, Size);
         target.GetComponent<ball_F>().createNum = slot;
-        if (slot >= 0) slots[slot] = target;
+        // 枠を空けるのは出現モード0の Fix だけ（ball_F.OnDestroy）なので、そのときだけ枠を埋める
+        if (slot >= 0 && Option_Manager.BalloonAppearanceMode == 0) slots[slot] = target;
         targets.Add(target);
         Manager.target_count++;
         return true;

@@ -94,7 +94,7 @@ public class TargetTextureImport : MonoBehaviour
 				Directory.CreateDirectory(Path.Combine(root, folder));
 
 			AddPaths(root, paths);
-			string player = Option_Manager.Get_Number_PlayerName;
+			string player = Option_Manager.PlayerName;
 			if (!string.IsNullOrEmpty(player))
 				AddPaths(Path.Combine(root, player), paths);
 		}
