@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Linq;
+using BayatGames.SaveGameFree;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Bitmap = System.Drawing.Bitmap;
+
+// Jobs 9, 17 and 18: record switch and microphones, the log viewer, the heart-rate trend.
+public class DeviceTests
+{
+    [Fact]
+    public void TheLogViewerDrawsMissingImagesAndShowsAnEntry()
+    {
+        using (var game = new Game())
+        {
+            var folder = Path.Combine(game.Data, "log", "Guest");
+            Directory.CreateDirectory(folder);
+            string Log(string name, string date, int distance)
+            {
+                File.WriteAllText(Path.Combine(folder, name + ".csv"), $"1920,1080,3,30,{date},{distance}\n0.02,100,100\n0.04,400,500\n0.06,800,500\n");
+                return name;
+            }
+            var old = Log("EyeMoT3D_Game_00_202601010900", "2026/01/01 09:00", 123);
+            var young = Log("EyeMoT3D_Game_00_202601020900", "2026/01/02 09:00", 456);
+            using (var bmp = new Bitmap(10, 10)) { bmp.Save(Path.Combine(folder, old + "_HM.png")); bmp.Save(Path.Combine(folder, old + "_Line.png")); }
+            var kept = File.ReadAllBytes(Path.Combine(folder, old + "_HM.png"));
+            game.Run("click StartButton", "wait 0.1");
+            game.Find("Result").SetActive(true);
+            game.Run("wait 0.1", "click LogViewButton");
+            Assert.True(game.WaitFor(() => !game.Find("LogViewButton").activeSelf, 15));
+            Assert.Equal(kept, File.ReadAllBytes(Path.Combine(folder, old + "_HM.png")));
+            using (var hm = new Bitmap(Path.Combine(folder, young + "_HM.png"))) Assert.Equal(1920, hm.Width);
+            using (var line = new Bitmap(Path.Combine(folder, young + "_Line.png"))) Assert.Equal(1080, line.Height);
+            Assert.False(game.Find("Loading").activeSelf);
+            Assert.True(game.Find("LogViewRightButton").activeSelf);
+            var shown = game.Get<Text>("LogDate").text;
+            var distance = shown.Contains("01/01") ? "123" : "456";
+            Assert.Equal("Total Distance: " + distance + " px", game.Get<Text>("LogDistance").text);
+            Assert.Equal(shown.Contains("01/01") ? 10 : 1920, game.Get<Image>("HeatMapImage").sprite.texture.width);
+        }
+    }
+
+    [Fact]
+    public void TheLogButtonHidesWithoutLogs()
+    {
+        using (var game = new Game())
+        {
+            game.Run("click StartButton", "wait 0.1");
+            game.Find("Result").SetActive(true);
+            game.Run("wait 0.1", "call LogViewButton LogView_Manager.CSV_Checker");
+            Assert.False(game.Find("LogViewButton").activeSelf);
+            Directory.CreateDirectory(Path.Combine(game.Data, "log", "Guest"));
+            game.Find("LogViewButton").SetActive(true);
+            game.Run("call LogViewButton LogView_Manager.CSV_Checker");
+            Assert.False(game.Find("LogViewButton").activeSelf);
+        }
+    }
+
+    [Fact]
+    public void SensorLinesArePlottedAndWrittenAndTheChartHidesWithoutTheSensor()
+    {
+        using (var game = new Game())
+        {
+            game.Run("click StartButton", "wait 0.1");
+            Assert.False(game.Find("LineChart").activeSelf);
+            Assert.False(game.Get<Image>("ChartBackground").enabled);
+        }
+        using (var device = new Device("heartrate"))
+        {
+            Environment.SetEnvironmentVariable("EYEMOT_HEARTRATE_PORT", device.Port);
+            try
+            {
+                using (var game = new Game())
+                {
+                    game.Run("click StartButton", "wait 0.1");
+                    var chart = game.Get<XCharts.Runtime.LineChart>("LineChart");
+                    Assert.True(chart.gameObject.activeSelf);
+                    foreach (var line in new[] { "1,72,510", "2,74", "bad", "3,76,530" }) device.Send(line);
+                    Assert.True(game.WaitFor(() => chart.series[0].points.Count == 2, 5));
+                    Assert.Equal(76, chart.series[0].points[1].data[1]);
+                    Assert.Contains("IndexOutOfRangeException", game.Log);
+                    var csv = Directory.GetFiles(Path.Combine(game.Root, "YOUR_RECORD", "Guest"), "EyeMoT3D_Game_00_*_HeartBeatTrend.csv").Single();
+                    var rows = File.ReadAllLines(csv);
+                    Assert.Equal(new[] { "TIME", "BPM" }, rows[0].Split(','));
+                    Assert.Equal(new[] { "72", "76" }, rows.Skip(1).Select(r => r.Split(',')[1]));
+                    game.Run("key Escape", "wait 0.1");
+                    Assert.False(SerialHandler.Get_HeartrateMode);
+                }
+            }
+            finally { Environment.SetEnvironmentVariable("EYEMOT_HEARTRATE_PORT", null); }
+        }
+    }
+
+    [Fact]
+    public void MicrophonesThatStartAreListedTheChoiceIsKeptAndLoggedOnQuit()
+    {
+        Environment.SetEnvironmentVariable("EYEMOT_MICROPHONES", "Mic A,Mic B");
+        try
+        {
+            using (var game = new Game())
+            {
+                var mikes = game.Get<TMPro.TMP_Dropdown>("MikeDropdown");
+                Assert.Equal(new[] { "None", "Mic A", "Mic B" }, mikes.options.Select(o => o.text));
+                Assert.Equal("None", ARMM_Manager.ML.select_microphone);
+                game.Run("set MikeDropdown 2", "set AudioRecordToggle true", "set RecordToggle false");
+                Assert.Equal("Mic B", SaveGame.Load("selectMike", "None"));
+                Assert.True(AudioCreateAndMakeMovie.use_recording_flag);
+                Assert.False(GameRecoder.Instance.canRecord);
+                game.Run("quit");
+                Assert.Equal(new[] { "Mic A::44100", "Mic B::44100" }, File.ReadAllLines(Path.Combine(game.Root, "Device_Error.csv")));
+                game.Restart();
+                Assert.Equal(2, game.Get<TMPro.TMP_Dropdown>("MikeDropdown").value);
+                Assert.False(game.Get<Toggle>("AudioRecordToggle").isOn);
+                Assert.False(game.Get<Toggle>("RecordToggle").isOn);
+                Environment.SetEnvironmentVariable("EYEMOT_MICROPHONES", null);
+                game.Restart();
+                Assert.Single(game.Get<TMPro.TMP_Dropdown>("MikeDropdown").options);
+                Assert.Equal("None", ARMM_Manager.ML.select_microphone);
+            }
+        }
+        finally { Environment.SetEnvironmentVariable("EYEMOT_MICROPHONES", null); }
+    }
+}
