@@ -82,17 +82,20 @@ public static class Start
         OpenPendingScene();
     }
 
-    /// <summary>An object by path ("a/b/c", the last names of its path) or name, active or not.</summary>
+    /// <summary>An object by path ("a/b/c", the last names of its path) or name, active or not;
+    /// "path[n]" is the n-th of several objects with that path.</summary>
     public static GameObject Find(string path)
     {
+        int n = 0, open = path.LastIndexOf('[');
+        if (path.EndsWith("]") && open > 0 && int.TryParse(path.Substring(open + 1, path.Length - open - 2), out n)) path = path.Substring(0, open);
         var parts = path.Split('/');
-        var found = Host.Objects().FirstOrDefault(g =>
+        var found = Host.Objects().Where(g =>
         {
             var t = g.transform;
             for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
                 if (t == null || t.gameObject.name != parts[i]) return false;
             return true;
-        });
+        }).Skip(n).FirstOrDefault();
         if (found == null) throw new ArgumentException("no object " + path);
         return found;
     }
