@@ -1,6 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Forms = System.Windows.Forms;
 using BayatGames.SaveGameFree;
 using UnityEngine;
 using UnityEngine.UI;
@@ -121,5 +125,51 @@ public class DeviceTests
             }
         }
         finally { Environment.SetEnvironmentVariable("EYEMOT_MICROPHONES", null); }
+    }
+
+    /// <summary>Chooses a folder in Mono's folder dialog once it shows (from another thread, as a user would).</summary>
+    static Task PickFolder(string target) => Task.Run(() =>
+    {
+        var clock = Stopwatch.StartNew();
+        Forms.Form dialog = null;
+        while (dialog == null && clock.ElapsedMilliseconds < 20000)
+        {
+            try { dialog = Forms.Application.OpenForms.Cast<Forms.Form>().FirstOrDefault(f => f.Text == "Browse For Folder" && f.IsHandleCreated && f.Visible); }
+            catch (InvalidOperationException) { }
+            Thread.Sleep(20);
+        }
+        dialog.Invoke((Forms.MethodInvoker)(() =>
+        {
+            var tree = dialog.Controls.OfType<Forms.TreeView>().Single();
+            var node = tree.Nodes[0];
+            while ((string)node.Tag != target)
+            {
+                node.Expand();
+                node = node.Nodes.Cast<Forms.TreeNode>().First(c => c.Tag is string t &&
+                    (t == "MyComputer://" || t == target || target.StartsWith(t.TrimEnd('/') + "/")));
+            }
+            tree.SelectedNode = node;
+            dialog.Controls.OfType<Forms.Button>().Single(b => b.Text == "OK").PerformClick();
+        }));
+    });
+
+    [Fact]
+    public void TheFolderDialogsChoiceIsShownAndKeptForTheNextStart()
+    {
+        using (var game = new Game())
+        {
+            var chosen = Path.Combine(game.Root, "pictures", "cats");
+            Directory.CreateDirectory(chosen);
+            game.Run("click OptionButton", "click Tab2", "wait 0.1");
+            var pick = PickFolder(chosen);
+            game.Run("click FolderButton");
+            pick.Wait();
+            Assert.Equal("cats", game.Get<Text>("FolderName").text);
+            Assert.Equal(chosen, Open_File_Dialog_Btn.Save_YOUR_IMAGES);
+            game.Restart();
+            game.Run("click OptionButton", "click Tab2", "wait 0.1");
+            Assert.Equal("cats", game.Get<Text>("FolderName").text);
+            Assert.Equal(chosen, SaveGame.Load("YOUR_RESOURCES", ""));
+        }
     }
 }
