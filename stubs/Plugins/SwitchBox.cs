@@ -16,6 +16,7 @@ namespace miyasuku
         {
             if (!IsConnected()) throw new InvalidOperationException("No switch box is connected.");
             IsOpened = true;
+            UnityEngine.Debug.Log("SwitchBox: opened");
         }
 
         public void SetOutputSwitchState(bool state)
@@ -24,6 +25,10 @@ namespace miyasuku
             OutputSwitchCount++;
         }
 
-        public void Close() => IsOpened = false;
+        public void Close()
+        {
+            if (IsOpened) UnityEngine.Debug.Log("SwitchBox: closed after " + OutputSwitchCount + " output switch states");
+            IsOpened = false;
+        }
     }
 }

@@ -41,6 +41,14 @@ namespace UnityEngine
         static bool building, quitRequested;
         public static bool HasQuit { get; private set; }
 
+        // The player's thread pool is ready from the start: a started helper holds two pool threads
+        // for good (its output reader and its exit watch), and the game writes to it through the pool.
+        static Host()
+        {
+            ThreadPool.SetMinThreads(8, 8);
+            System.Threading.Tasks.Task.WaitAll(Enumerable.Range(0, 8).Select(_ => System.Threading.Tasks.Task.Run(() => Thread.Sleep(20))).ToArray());
+        }
+
         internal static float time;
         internal static int frameCount;
         internal static bool inFixedUpdate;
