@@ -12,11 +12,9 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying { get; private set; }
         public int playCount;
-        public void Play() { isPlaying = true; playCount++; }
+        public void Play() => playCount++;
         public void PlayOneShot(AudioClip shot) => playCount++;
-        public void Stop() => isPlaying = false;
     }
 
     public static class Microphone

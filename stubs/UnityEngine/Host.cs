@@ -17,8 +17,7 @@ namespace UnityEngine
     public static class Host
     {
         public const float FrameTime = 0.02f;
-        /// <summary>Frames keep pace with the clock, as the player's do (helper and devices run in real time).</summary>
-        public static bool RealTime = true;
+        // Frames keep pace with the clock, as the player's do (the helper and the devices run in real time).
         static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         static double nextFrameAt;
         public static Action<string> Output = Console.WriteLine;
@@ -76,12 +75,9 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            if (RealTime)
-            {
-                double now = clock.Elapsed.TotalSeconds;
-                if (now < nextFrameAt) Thread.Sleep((int)((nextFrameAt - now) * 1000));
-                nextFrameAt = Math.Max(now, nextFrameAt) + FrameTime;
-            }
+            double now = clock.Elapsed.TotalSeconds;
+            if (now < nextFrameAt) Thread.Sleep((int)((nextFrameAt - now) * 1000));
+            nextFrameAt = Math.Max(now, nextFrameAt) + FrameTime;
             SynchronizationContext.SetSynchronizationContext(context);
             frameCount++;
             time += FrameTime;
@@ -573,7 +569,7 @@ namespace UnityEngine
         public static int height = 1080;
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
     public enum CursorMode { Auto, ForceSoftware }
     public static class Cursor
     {
@@ -603,7 +599,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {

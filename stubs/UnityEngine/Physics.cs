@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, VelocityChange }
 
     public class Collider : Component
     {
@@ -127,13 +127,8 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            switch (mode)
-            {
-                case ForceMode.Force: pending += force; break;
-                case ForceMode.Acceleration: pending += force * mass; break;
-                case ForceMode.Impulse: if (!isKinematic) velocity += force / mass; break;
-                case ForceMode.VelocityChange: if (!isKinematic) velocity += force; break;
-            }
+            if (mode == ForceMode.Force) pending += force;
+            else if (!isKinematic) velocity += force;
         }
     }
 

@@ -100,7 +100,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGBA32 = 4 }
     public enum RenderTextureFormat { ARGB32 }
     public enum TextureWrapMode { Repeat, Clamp }
     public enum ColorSpace { Gamma, Linear }
@@ -169,8 +169,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture?.name };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture?.name };
     }
 
     public class Mesh : Object
@@ -192,10 +191,9 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
         public int playCount;
-        public void Play() { isPlaying = true; playCount++; }
-        public void Stop() => isPlaying = false;
+        public void Play() => playCount++;
+        public void Stop() { }
     }
 
     public static class ScreenCapture
@@ -213,5 +211,5 @@ namespace UnityEngine
 
 namespace UnityEngine.Rendering
 {
-    public enum GraphicsDeviceType { Null = 4, OpenGLCore = 17, Vulkan = 21 }
+    public enum GraphicsDeviceType { Null = 4 }
 }
