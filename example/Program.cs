@@ -134,7 +134,7 @@ public static class Start
         new string(' ', 2 * (PathOf(g).Count(ch => ch == '/'))) + g.name + (g.activeSelf ? "" : " (inactive)") +
         " [" + string.Join(", ", g.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name)) + "]";
 
-    public static string Show(GameObject g)
+    static string Show(GameObject g)
     {
         var s = PathOf(g) + ": " + (g.activeInHierarchy ? "active" : "inactive");
         foreach (var c in g.GetComponents<Component>())
@@ -149,10 +149,12 @@ public static class Start
                 case Canvas cv: s += " canvas=" + (cv.enabled ? "shown" : "hidden"); break;
                 case Image i: s += " color=" + i.color + (i.sprite != null ? " sprite=" + i.sprite.name : "") + (i.enabled ? "" : " (disabled)"); break;
                 case Renderer r: s += " renderer=" + (r.enabled ? "on" : "off") + (r.isVisible ? " visible" : ""); break;
+                case Light l: s += " light=" + l.color + (l.cookie != null ? " cookie=" + l.cookie.name : ""); break;
             }
         }
         var p = g.transform.position;
-        s += string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z);
+        var e = g.transform.eulerAngles;
+        s += string.Format(CultureInfo.InvariantCulture, " at ({0:0.##}, {1:0.##}, {2:0.##}) turned ({3:0.#}, {4:0.#}, {5:0.#})", p.x, p.y, p.z, e.x, e.y, e.z);
         if (g.GetComponent<Collider>() != null && Camera.main != null)
         {
             var sp = Camera.main.WorldToScreenPoint(p);

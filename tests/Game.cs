@@ -56,7 +56,6 @@ public sealed class Game : IDisposable
 
     public GameObject Find(string path) => Start.Find(path);
     public T Get<T>(string path) => Find(path).GetComponent<T>();
-    public string Show(string path) => Start.Show(Find(path));
 
     /// <summary>Runs frames until the condition holds (another process answers in its own time).</summary>
     public bool WaitFor(Func<bool> condition, float seconds = 10)
