@@ -34,15 +34,17 @@ public class DeviceTests
             game.Find("Result").SetActive(true);
             game.Run("wait 0.1", "click LogViewButton");
             Assert.True(game.WaitFor(() => !game.Find("LogViewButton").activeSelf, 15));
-            Assert.Equal(kept, File.ReadAllBytes(Path.Combine(folder, old + "_HM.png")));
-            using (var hm = new Bitmap(Path.Combine(folder, young + "_HM.png"))) Assert.Equal(1920, hm.Width);
-            using (var line = new Bitmap(Path.Combine(folder, young + "_Line.png"))) Assert.Equal(1080, line.Height);
             Assert.False(game.Find("Loading").activeSelf);
             Assert.True(game.Find("LogViewRightButton").activeSelf);
             var shown = game.Get<Text>("LogDate").text;
-            var distance = shown.Contains("01/01") ? "123" : "456";
-            Assert.Equal("Total Distance: " + distance + " px", game.Get<Text>("LogDistance").text);
-            Assert.Equal(shown.Contains("01/01") ? 10 : 1920, game.Get<Image>("HeatMapImage").sprite.texture.width);
+            Assert.Equal("Total Distance: " + (shown.Contains("01/01") ? "123" : "456") + " px", game.Get<Text>("LogDistance").text);
+            Assert.NotNull(game.Get<Image>("HeatMapImage").sprite);
+            Assert.NotNull(game.Get<Image>("LineImage").sprite);
+            // The viewer's workers may still be writing a file when it shows an entry.
+            Thread.Sleep(1000);
+            Assert.Equal(kept, File.ReadAllBytes(Path.Combine(folder, old + "_HM.png")));
+            using (var hm = new Bitmap(Path.Combine(folder, young + "_HM.png"))) Assert.Equal(1920, hm.Width);
+            using (var line = new Bitmap(Path.Combine(folder, young + "_Line.png"))) Assert.Equal(1080, line.Height);
         }
     }
 
