@@ -345,16 +345,7 @@ public static class Scenes
         DwellButton<eye_button_title>("TitleEyeButton", t, 800, 480);
         var result = Ui("Result", t).Inactive();
         var r = result.transform;
-        var buttons = new[] { "RstBtn", "TitleBtn", "ExitBtn" };
-        var results = new GameObject[4];
-        for (int i = 0; i < 3; i++)
-        {
-            var b = Button(buttons[i], t, null, -300 + 300 * i, -450);
-            Slider("Slider", b.transform, 0, 1, false);
-            b.gameObject.AddComponent<MainGameBtn_Manager>();
-            results[i] = b.gameObject;
-        }
-        results[3] = result;
+        var results = new[] { ResultButton("RstBtn", t, -300), ResultButton("TitleBtn", t, 0), ResultButton("ExitBtn", t, 300), result };
 
         var log = Button("LogViewButton", r, null, 600, -300);
         var viewer = log.gameObject.AddComponent<LogView_Manager>();
@@ -421,6 +412,14 @@ public static class Scenes
         timer.interval = 5;
     }
 
+    /// <summary>A result button: MainGameBtn_Manager picks its listener by the name and fills the slider.</summary>
+    static GameObject ResultButton(string name, Transform parent, float x)
+    {
+        var b = Button(name, parent, null, x, -450);
+        Slider("Slider", b.transform, 0, 1, false);
+        return b.gameObject.AddComponent<MainGameBtn_Manager>().gameObject;
+    }
+
     static void Plane<T>(string name, float x, float y, float turn) where T : Component
     {
         var plane = Go(name).At(x, y, 60);
@@ -454,15 +453,7 @@ public static class Scenes
         var (se, _) = Common();
         MainCamera(null, 0, 0, -13);
         var canvas = Canvas("GameCanvas", 0);
-        var results = new[] { "TitleBtn", "ExitBtn" };
-        var shown = new GameObject[2];
-        for (int i = 0; i < 2; i++)
-        {
-            var b = Button(results[i], canvas.transform, null, -150 + 300 * i, -450);
-            Slider("Slider", b.transform, 0, 1, false);
-            b.gameObject.AddComponent<MainGameBtn_Manager>();
-            shown[i] = b.gameObject;
-        }
+        var shown = new[] { ResultButton("TitleBtn", canvas.transform, -150), ResultButton("ExitBtn", canvas.transform, 150) };
         var manager = Go("GameManager");
         manager.AddComponent<Manager>();
         manager.AddComponent<EndScript>().Set("result_Objects", shown);
@@ -486,12 +477,18 @@ public static class Scenes
 
     // ---- 3 and 5: the cube wall, hard and easy layouts ----
 
-    static GameObject Block(string name, float w, float h, bool cylinder)
+    /// <summary>A body that stays where it is until a script lets it fall.</summary>
+    static GameObject Held(GameObject g)
     {
-        var g = Go(name).Tagged("Cube").Scaled(w, h, 0.5f);
         var body = g.AddComponent<Rigidbody>();
         body.useGravity = false;
         body.isKinematic = true;
+        return g;
+    }
+
+    static GameObject Block(string name, float w, float h, bool cylinder)
+    {
+        var g = Held(Go(name).Tagged("Cube").Scaled(w, h, 0.5f));
         g.AddComponent<BoxCollider>();
         g.AddComponent<MeshRenderer>();
         if (cylinder)
@@ -504,20 +501,14 @@ public static class Scenes
 
     static GameObject Wall(string name, float x, float y, float w, float h)
     {
-        var g = Go(name).At(x, y, 0).Scaled(w, h, 1);
-        var body = g.AddComponent<Rigidbody>();
-        body.useGravity = false;
-        body.isKinematic = true;
+        var g = Held(Go(name).At(x, y, 0).Scaled(w, h, 1));
         g.AddComponent<BoxCollider>();
         return g;
     }
 
     static GameObject Gobj()
     {
-        var g = Go("Gobj").At(100, 100, 100);
-        var body = g.AddComponent<Rigidbody>();
-        body.useGravity = false;
-        body.isKinematic = true;
+        var g = Held(Go("Gobj").At(100, 100, 100));
         g.AddComponent<MeshRenderer>();
         return g;
     }

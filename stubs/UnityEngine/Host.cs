@@ -104,9 +104,9 @@ namespace UnityEngine
         }
 
         /// <summary>Pointer enter or exit from the pointer, as the EventSystem sends it.</summary>
-        public static bool Pointer(GameObject target, bool enter)
+        public static void Pointer(GameObject target, bool enter)
         {
-            if (Blocked(target)) return false;
+            if (Blocked(target)) return;
             var data = new PointerEventData(EventSystem.current);
             for (var t = target.transform; t != null; t = t.parentField)
             {
@@ -114,13 +114,12 @@ namespace UnityEngine
                 else ExecuteEvents.Execute(t.go, data, ExecuteEvents.pointerExitHandler);
             }
             AfterInput();
-            return true;
         }
 
         /// <summary>A pointer click: the first object up the hierarchy with a click handler gets it.</summary>
-        public static bool Click(GameObject target)
+        public static void Click(GameObject target)
         {
-            if (Blocked(target)) return false;
+            if (Blocked(target)) return;
             for (var t = target.transform; t != null; t = t.parentField)
             {
                 if (t.go.GetComponent<IPointerClickHandler>() == null) continue;
@@ -128,7 +127,6 @@ namespace UnityEngine
                 break;
             }
             AfterInput();
-            return true;
         }
 
         /// <summary>Runs an action as the game would (a listener, a value change) and logs what it throws.</summary>
