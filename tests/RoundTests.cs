@@ -100,9 +100,10 @@ public class RoundTests
             Assert.Equal(5, spots.Distinct().Count());
             Pop(game, first[0]);
             game.Run("wait 0.1");
+            // The four others keep their slots; the new one takes a free slot, the popped one's among them.
             var now = Balloons().Select(b => b.transform.position).ToList();
             Assert.Equal(5, now.Distinct().Count());
-            Assert.Equal(4, now.Intersect(spots).Count());
+            Assert.Subset(new System.Collections.Generic.HashSet<Vector3>(now), new System.Collections.Generic.HashSet<Vector3>(spots.Skip(1)));
         }
     }
 
