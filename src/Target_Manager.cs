@@ -24,7 +24,7 @@ public class Target_Manager : MonoBehaviour
             return;
         }
         RaycastHit hit;
-        if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit) && hit.transform.root == transform.root)
+        if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity, Physics.DefaultRaycastLayers & ~(1 << LayerMask.NameToLayer("RayWall"))) && hit.transform.root == transform.root)
         {
             gaze_Time += Time.deltaTime;
             if (gaze_Time >= target_BreakTime)
