@@ -85,7 +85,7 @@ public class TargetTextureImport : MonoBehaviour
 	{
 		// Case-insensitive set, so a file reached twice is counted once.
 		var paths = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-		string root = Path.GetFullPath(Path.Combine(Application.dataPath, "../YOUR_RESOURCES"));
+		string root = Path.GetFullPath(BayatGames.SaveGameFree.SaveGame.Load<string>("YOUR_RESOURCES", Path.Combine(Application.dataPath, "../YOUR_RESOURCES")));
 		try
 		{
 			// Creates Guest and the numbered player folders. Files in the root are shared by every
