@@ -1306,10 +1306,10 @@ public class Option_Manager : MonoBehaviour
 
     }
 
-    //小数第2位以下を切り捨て
+    //小数第2位以下を切り捨て（float の誤差で 2.2 が 2.1999998 になっても一段落とさない）
     private float Rounding(float num)
     {
-        return ((int)(num * 10) / (float)10);
+        return ((int)(num * 10 + 0.001f) / (float)10);
     }
 
     /// <summary>
