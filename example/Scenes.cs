@@ -30,10 +30,11 @@ public static class Scenes
     static UnityAction Bind(object target, string method) => (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, method);
     static UnityAction<float> BindFloat(object target, string method) => (UnityAction<float>)Delegate.CreateDelegate(typeof(UnityAction<float>), target, method);
 
-    /// <summary>What every scene holds: the event system, the select sound, Escape and the gaze button.</summary>
+    /// <summary>What every scene holds: the event system, the select sound, Escape, the gaze button and the device log.</summary>
     static (AudioSource se, Button gaze) Common()
     {
         Go("EventSystem").AddComponent<EventSystem>();
+        Go("ErrorTextOutputer").AddComponent<ErrorTextOutputer>();
         var se = Go("Select_SE").Audio("select");
         Go("EscapeKey").AddComponent<EscapeKeyDetector>();
         var canvas = Canvas("GazeButtonCanvas", 3);
@@ -97,7 +98,6 @@ public static class Scenes
         exe.AddComponent<Image_Create>();
         Go("Localize").AddComponent<Localize>();
         Go("SettingRepository").AddComponent<SettingRepository>();
-        Go("ErrorTextOutputer").AddComponent<ErrorTextOutputer>();
 
         // Dressing: turning balloons and the title stage.
         var spin = Go("TitleBalloons").At(0, 2, 5);
