@@ -164,7 +164,12 @@ namespace UnityEngine
         internal bool awoken, started, enableSent;
         internal Dictionary<string, Delegate> messages;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (gameObject.activeInHierarchy) return Host.StartCoroutine(this, routine);
+            Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+            return null;
+        }
         public Coroutine StartCoroutine(string methodName)
         {
             var m = Host.FindMethod(GetType(), methodName);

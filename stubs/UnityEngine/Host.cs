@@ -210,7 +210,8 @@ namespace UnityEngine
         {
             HasQuit = true;
             Message("OnApplicationQuit", false);
-            // Work that the quitting scripts posted still runs, as the player finishes its frame.
+            foreach (var r in roots.ToList()) DestroyNow(r);
+            // Work that the quitting and destroyed scripts posted still runs, as the player finishes its frame.
             while (posts.TryDequeue(out var post)) Guard(post);
         }
 

@@ -103,7 +103,7 @@ namespace UnityEngine
                 var joint = body.GetComponent<HingeJoint>();
                 if (joint != null)
                 {
-                    if (joint.breakForce > 0) { body.pending = Vector3.zero; continue; }
+                    if (joint.breakForce > 0) { body.pending = body.velocity = Vector3.zero; continue; }
                     Object.Destroy(joint);
                     Host.SendTo(body.gameObject, "OnJointBreak");
                 }
