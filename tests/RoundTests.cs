@@ -42,6 +42,7 @@ public class RoundTests
             Assert.Equal("1", game.Get<Text>("KillNum").text);
             Assert.Equal(5, Balloons().Count);
             Assert.False(game.Find("Result").activeSelf);
+            game.Run("mouse 1500 800", "wait 1", "mouse 300 300");
             Assert.True(game.WaitFor(() => Manager.Complete_flag == 1, 10));
             Assert.InRange(EndScript.timer, 9.9f, 10.1f);
             game.Run("wait 0.1");
@@ -51,12 +52,22 @@ public class RoundTests
             Assert.Equal("なまえ", game.Get<TMPro.TMP_Text>("PlayerLabel").text);
             Assert.Equal("ひづけ", game.Get<TMPro.TMP_Text>("DateLabel").text);
             Assert.EndsWith(" px", game.Get<TMPro.TMP_Text>("Distance").text);
-            var log = File.ReadAllLines(Directory.GetFiles(Path.Combine(game.Data, "log", "Guest"), "*.csv").Single());
+            var csv = Directory.GetFiles(Path.Combine(game.Data, "log", "Guest"), "*.csv").Single();
+            var log = File.ReadAllLines(csv);
             var header = log[0].Split(',');
             Assert.Equal(new[] { "1920", "1080", (log.Length - 1).ToString(), "30" }, header.Take(4));
             Assert.Equal(game.Get<TMPro.TMP_Text>("Distance").text, header[5] + " px");
             Assert.Single(Directory.GetFiles(game.Root, "*EyeMoT3D_Game_00.csv"));
             Assert.True(game.Get<Canvas>("HeatmapOverlay").enabled);
+            // The round's heat map is drawn beside its log and shown: hottest where the gaze rested longest.
+            Assert.Equal(Path.GetFileNameWithoutExtension(csv) + "_HM", game.Get<Image>("HeatmapOverlay/HeatmapImage").sprite.name);
+            using (var map = new Bitmap(Path.ChangeExtension(csv, null) + "_HM.png"))
+            {
+                Assert.Equal(System.Drawing.Color.Red.ToArgb(), map.GetPixel(300, 1079 - 300).ToArgb());
+                var shorter = map.GetPixel(1500, 1079 - 800);
+                Assert.True(shorter.A > 0 && shorter.R < 255);
+                Assert.Equal(0, map.GetPixel(1900, 20).A);
+            }
             game.Run("enter TitleBtn", "wait 1.1");
             Assert.Equal("TitleScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             Assert.False(game.Get<Canvas>("HeatmapOverlay").enabled);
@@ -78,6 +89,19 @@ public class RoundTests
             game.Run("wait 0.1");
             Assert.Equal("1", game.Get<Text>("KillNum").text);
             Assert.Equal(2, Manager.destroy_count);
+        }
+    }
+
+    [Fact]
+    public void AFarHardBalloonPopsThoughTheRayWallStandsBeforeIt()
+    {
+        using (var game = new Game())
+        {
+            Play(game, "HardButton");
+            var far = Balloons().OrderByDescending(b => b.transform.position.z).First();
+            Assert.True(far.transform.position.z > 20);
+            // Pop follows it for 4 s at most, while it is still far behind the wall at z 5.46.
+            Pop(game, far);
         }
     }
 
@@ -154,7 +178,7 @@ public class RoundTests
             heatmap.StartHeatmap("Guest");
             game.Run("wait 0.1", "mouse 300 400", "wait 0.1", "mouse 300 0", "wait 0.1");
             Assert.Equal(900f, heatmap.StopHeatmap(true), 1);
-            var log = File.ReadAllLines(Directory.GetFiles(Path.Combine(game.Data, "log", "Guest")).Single());
+            var log = File.ReadAllLines(Directory.GetFiles(Path.Combine(game.Data, "log", "Guest"), "*.csv").Single());
             Assert.Equal("900", log[0].Split(',')[5]);
             Assert.Contains(",300,400", log[8]);
         }

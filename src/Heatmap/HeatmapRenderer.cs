@@ -4,11 +4,13 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace EyeMoT.Heatmap
 {
     /// <summary>
-    /// ラウンド中の視線（ポインタ）を記録し、終了時に移動距離を返してログを書く（シーンを跨いで1つだけ）。
+    /// ラウンド中の視線（ポインタ）を記録し、終了時に移動距離を返してログとそのヒートマップ（名前_HM.png）を書く
+    /// （シーンを跨いで1つだけ）。ヒートマップは VisibleHeatmap でオーバーレイに表示する。
     /// ログは LogView_Manager が読む形：1行目 幅,高さ,サンプル数,半径,日付,総距離、2行目から 時刻,x,y。
     /// </summary>
     public class HeatmapRenderer : MonoBehaviour
@@ -22,6 +24,7 @@ namespace EyeMoT.Heatmap
         private float start_Time;
         private bool recording;
         private Canvas overlay;
+        private Image picture;
 
         public static HeatmapRenderer Instance
         {
@@ -48,6 +51,8 @@ namespace EyeMoT.Heatmap
             canvas.transform.SetParent(transform, false);
             overlay = canvas.AddComponent<Canvas>();
             overlay.enabled = false;
+            picture = new GameObject("HeatmapImage", typeof(RectTransform)).AddComponent<Image>();
+            picture.transform.SetParent(canvas.transform, false);
         }
 
         public void StartHeatmap(string player_Name)
@@ -87,11 +92,21 @@ namespace EyeMoT.Heatmap
                 var csv = new StringBuilder();
                 csv.AppendLine(string.Join(",", Screen.width, Screen.height, points.Count, Radius,
                     DateTime.Now.ToString("yyyy/MM/dd HH:mm", CultureInfo.InvariantCulture), (int)distance));
+                int[,] xy = new int[points.Count, 2];
                 for (int i = 0; i < points.Count; i++)
                 {
-                    csv.AppendLine(times[i].ToString("F2", CultureInfo.InvariantCulture) + "," + (int)points[i].x + "," + (int)points[i].y);
+                    xy[i, 0] = (int)points[i].x;
+                    xy[i, 1] = (int)points[i].y;
+                    csv.AppendLine(times[i].ToString("F2", CultureInfo.InvariantCulture) + "," + xy[i, 0] + "," + xy[i, 1]);
                 }
                 File.WriteAllText(folder + fileName + ".csv", csv.ToString());
+
+                new HeatMap_Calc.Calc_Class().Calc(xy, new[] { Screen.width, Screen.height }, points.Count, Radius, true, false, false, fileName, player);
+                Texture2D texture = new Texture2D(2, 2);
+                texture.LoadImage(File.ReadAllBytes(folder + fileName + "_HM.png"));
+                texture.name = fileName + "_HM";
+                picture.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
+                picture.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
             }
             return distance;
         }
