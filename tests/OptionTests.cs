@@ -19,9 +19,17 @@ public class OptionTests
         using (var game = new Game())
         {
             Assert.Equal(1f, float.Parse(Settings(game)["Dwell_Time_Pop"]));
-            game.Run("click OptionButton", "click DwellTimePopRight");
-            Assert.Equal("1.1s", game.Get<Text>("DwellTimePop").text);
-            Assert.Equal(1.1f, float.Parse(Settings(game)["Dwell_Time_Pop"]), 3);
+            game.Run("click OptionButton");
+            // One 0.1 s step a press, up to the slider's 3.0 and down to its 0.5, text, slider and file agreeing.
+            var presses = Enumerable.Range(1, 21).Select(k => ("Right", System.Math.Min(10 + k, 30)))
+                .Concat(Enumerable.Range(1, 26).Select(k => ("Left", System.Math.Max(30 - k, 5))));
+            foreach (var (arrow, tenths) in presses)
+            {
+                game.Run("click DwellTimePop" + arrow);
+                Assert.Equal((tenths / 10f).ToString("N1") + "s", game.Get<Text>("DwellTimePop").text);
+                Assert.Equal(tenths / 10f, game.Get<Slider>("DwellTimePopSlider").value, 4);
+                Assert.Equal(tenths / 10f, float.Parse(Settings(game)["Dwell_Time_Pop"]), 4);
+            }
             game.Run("click CreateNumPopLeft", "click BalloonSizeLeft");
             Assert.Equal("4", game.Get<Text>("CreateNumPop").text);
             Assert.Equal("4", Settings(game)["CreateTargetNum_Pop"]);
