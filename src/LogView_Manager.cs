@@ -171,6 +171,9 @@ public class LogView_Manager : MonoBehaviour
             else{
                 path = Directory.GetFiles(Application.dataPath + "/log/" + Option_Manager.PlayerName, "*.csv", SearchOption.AllDirectories);
                 if(path != null){
+                    // GetFiles returns no set order; the names carry the date, so sorting them puts
+                    // the logs oldest first for the reversal below.
+                    Array.Sort(path);
                     // Every per-file array is sized to the CSV count, so index i means the same
                     // log in all of them until the reversal below.
                     totalDistance = new string[path.Length];
@@ -232,10 +235,12 @@ public class LogView_Manager : MonoBehaviour
                             once_Read = false;
 
                             // The worker reads the shared fields eyeData, displaySize,
-                            // num_of_Data, radius and send_Name. When it finishes it sets
-                            // again_ReadCSV, and Update then clears the lists and rescans.
+                            // num_of_Data, radius and send_Name, so the pass waits for it before
+                            // it changes them. It sets again_ReadCSV, and Update then clears the
+                            // lists and rescans once, with every image written.
                             thread = new Thread(ThreadWorks_HM);
                             thread.Start();
+                            thread.Join();
 
                             /*読み取りが終了したら*/
                             through_Processing = false;
@@ -291,10 +296,11 @@ public class LogView_Manager : MonoBehaviour
                             dataReadCount = 0;
                             once_Read = false;
 
-                            // Starts a second worker that shares the same fields as the heatmap
-                            // thread.
+                            // A second worker on the same fields as the heatmap thread, waited
+                            // for in the same way.
                             thread = new Thread(ThreadWorks_Line);
                             thread.Start();
+                            thread.Join();
 
                             /*読み取りが終了したら*/
                             through_Processing = false;

@@ -15,7 +15,7 @@ using Bitmap = System.Drawing.Bitmap;
 public class DeviceTests
 {
     [Fact]
-    public void TheLogViewerDrawsMissingImagesAndShowsAnEntry()
+    public void TheLogViewerDrawsMissingImagesAndShowsOneOlderLogAClick()
     {
         using (var game = new Game())
         {
@@ -26,25 +26,30 @@ public class DeviceTests
                 File.WriteAllText(Path.Combine(folder, name + ".csv"), $"1920,1080,3,30,{date},{distance}\n0.02,100,100\n0.04,400,500\n0.06,800,500\n");
                 return name;
             }
-            var old = Log("EyeMoT3D_Game_00_202601010900", "2026/01/01 09:00", 123);
-            var young = Log("EyeMoT3D_Game_00_202601020900", "2026/01/02 09:00", 456);
+            var newest = Log("EyeMoT3D_Game_00_202603150900", "2026/03/15 09:00", 789);
+            var old = Log("EyeMoT3D_Game_00_202601050900", "2026/01/05 09:00", 123);
+            var young = Log("EyeMoT3D_Game_00_202602100900", "2026/02/10 09:00", 456);
             using (var bmp = new Bitmap(10, 10)) { bmp.Save(Path.Combine(folder, old + "_HM.png")); bmp.Save(Path.Combine(folder, old + "_Line.png")); }
             var kept = File.ReadAllBytes(Path.Combine(folder, old + "_HM.png"));
             game.Run("click StartButton", "wait 0.1");
             game.Find("Result").SetActive(true);
+            // Newest first; the newest (the round just played) is not shown, each click shows the next older.
             game.Run("wait 0.1", "click LogViewButton");
-            Assert.True(game.WaitFor(() => !game.Find("LogViewButton").activeSelf, 15));
+            Assert.True(game.WaitFor(() => game.Get<Text>("LogDate").text != "", 15));
+            game.Run("wait 1");
             Assert.False(game.Find("Loading").activeSelf);
-            Assert.True(game.Find("LogViewRightButton").activeSelf);
-            var shown = game.Get<Text>("LogDate").text;
-            Assert.Equal("Total Distance: " + (shown.Contains("01/01") ? "123" : "456") + " px", game.Get<Text>("LogDistance").text);
-            Assert.NotNull(game.Get<Image>("HeatMapImage").sprite);
-            Assert.NotNull(game.Get<Image>("LineImage").sprite);
-            // The viewer's workers may still be writing a file when it shows an entry.
-            Thread.Sleep(1000);
+            Assert.True(game.Find("LogViewButton").activeSelf && game.Find("LogViewRightButton").activeSelf);
+            Assert.Equal("Date: 2026/02/10 09:00", game.Get<Text>("LogDate").text);
+            Assert.Equal("Total Distance: 456 px", game.Get<Text>("LogDistance").text);
+            Assert.Equal(1920, game.Get<Image>("HeatMapImage").sprite.texture.width);
+            Assert.Equal(1080, game.Get<Image>("LineImage").sprite.texture.height);
+            game.Run("click LogViewButton");
+            Assert.False(game.Find("LogViewButton").activeSelf);
+            Assert.Equal("Date: 2026/01/05 09:00", game.Get<Text>("LogDate").text);
+            Assert.Equal("Total Distance: 123 px", game.Get<Text>("LogDistance").text);
+            Assert.Equal(10, game.Get<Image>("HeatMapImage").sprite.texture.width);
             Assert.Equal(kept, File.ReadAllBytes(Path.Combine(folder, old + "_HM.png")));
-            using (var hm = new Bitmap(Path.Combine(folder, young + "_HM.png"))) Assert.Equal(1920, hm.Width);
-            using (var line = new Bitmap(Path.Combine(folder, young + "_Line.png"))) Assert.Equal(1080, line.Height);
+            using (var hm = new Bitmap(Path.Combine(folder, newest + "_HM.png"))) Assert.Equal(1920, hm.Width);
         }
     }
 
@@ -55,8 +60,11 @@ public class DeviceTests
         {
             game.Run("click StartButton", "wait 0.1");
             game.Find("Result").SetActive(true);
-            game.Run("wait 0.1", "call LogViewButton LogView_Manager.CSV_Checker");
+            game.Run("wait 0.1", "click LogViewButton", "wait 0.1");
             Assert.False(game.Find("LogViewButton").activeSelf);
+            // Hidden, it starts no loading: the engine refuses a coroutine there.
+            Assert.False(game.Find("Loading").activeSelf);
+            Assert.Contains("Coroutine couldn't be started because the game object 'LogViewButton' is inactive!", game.Log);
             Directory.CreateDirectory(Path.Combine(game.Data, "log", "Guest"));
             game.Find("LogViewButton").SetActive(true);
             game.Run("call LogViewButton LogView_Manager.CSV_Checker");
@@ -114,7 +122,9 @@ public class DeviceTests
                 Assert.Equal("Mic B", SaveGame.Load("selectMike", "None"));
                 Assert.True(AudioCreateAndMakeMovie.use_recording_flag);
                 Assert.False(GameRecoder.Instance.canRecord);
-                game.Run("quit");
+                // Quit from the round: the device log is written there too, and the quit throws nothing.
+                game.Run("click StartButton", "wait 0.1", "quit");
+                Assert.DoesNotContain("Exception", game.Log);
                 Assert.Equal(new[] { "Mic A::44100", "Mic B::44100" }, File.ReadAllLines(Path.Combine(game.Root, "Device_Error.csv")));
                 game.Restart();
                 Assert.Equal(2, game.Get<TMPro.TMP_Dropdown>("MikeDropdown").value);
@@ -162,6 +172,7 @@ public class DeviceTests
         {
             var chosen = Path.Combine(game.Root, "pictures", "cats");
             Directory.CreateDirectory(chosen);
+            using (var bmp = new Bitmap(40, 30)) bmp.Save(Path.Combine(chosen, "cat.png"));
             game.Run("click OptionButton", "click Tab2", "wait 0.1");
             var pick = PickFolder(chosen);
             game.Run("click FolderButton");
@@ -172,6 +183,11 @@ public class DeviceTests
             game.Run("click OptionButton", "click Tab2", "wait 0.1");
             Assert.Equal("cats", game.Get<Text>("FolderName").text);
             Assert.Equal(chosen, SaveGame.Load("YOUR_RESOURCES", ""));
+            // The balloons wear the chosen folder's pictures.
+            game.Run("click BackButton", "enter EasyButton", "wait 1.1", "wait 0.3");
+            var balloons = Host.Objects().Where(g => g.name == "Balloon(Clone)").ToList();
+            Assert.NotEmpty(balloons);
+            Assert.True(balloons.All(b => b.transform.Find("balloon main").GetComponent<MeshRenderer>().material.mainTexture.name == "cat.png"));
         }
     }
 }
