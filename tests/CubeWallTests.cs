@@ -52,10 +52,13 @@ public class CubeWallTests
             var cylinder = cells.First(c => c.name == "Cube_cylin_hard(Clone)");
             Assert.Equal(30, Knock(game, cylinder, () => MouseHit_Hard.clear_count));
             Assert.Equal(2, MouseHit_Hard.clear_count);
-            game.Run("wait 0.1");
+            // Released, the cylinder drops: the hops it got while held are gone with the joint.
+            float held = cylinder.transform.position.y;
+            game.Run("mouse 0 0", "wait 0.3");
             Assert.Null(cylinder.GetComponent<HingeJoint>());
+            Assert.True(cylinder.transform.position.y < held);
             Assert.Equal(0, Manager.Complete_flag);
-            game.Run("mouse 0 0", "key R", "wait 0.1");
+            game.Run("key R", "wait 0.1");
             Assert.Equal("HardScene", SceneManager.GetActiveScene().name);
             Assert.Equal(0, MouseHit_Hard.clear_count);
             Assert.True(block == null);

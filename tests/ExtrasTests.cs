@@ -100,6 +100,11 @@ public class ExtrasTests
                 Assert.Equal(before + 10, box.OutputSwitchCount);
                 game.Run("key Escape", "wait 0.1");
                 Assert.False(box.IsOpened);
+                // A quit inside the round ends the scene too, and so closes the box.
+                game.Run("click StartButton", "wait 0.1");
+                Assert.True(box.IsOpened);
+                game.Run("quit");
+                Assert.False(box.IsOpened);
             }
             finally { Environment.SetEnvironmentVariable("EYEMOT_SWITCHBOX", null); }
         }
