@@ -65,13 +65,17 @@ public class EP_PositionManager : MonoBehaviour
         FindObjectOfType<EP_ExeAwake>().PositionManager_Start(this);
     }
 
+    // On a quit the helper has been told to exit already (EP_ExeAwake.OnApplicationQuit).
+    private bool quitting;
+
     void OnDestroy()
     {
-        FindObjectOfType<EP_ExeAwake>().PositionManager_End();
+        if (!quitting) FindObjectOfType<EP_ExeAwake>().PositionManager_End();
     }
 
     void OnApplicationQuit()
     {
+        quitting = true;
         // StartCoroutine runs each method up to its first yield at once, and both write their
         // whole file before yielding, so the files are complete before quitting goes on.
         StartCoroutine(EyePos_Log());
