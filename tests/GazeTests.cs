@@ -119,6 +119,7 @@ public class GazeTests
                 Assert.Equal(3, game.Get<AudioSource>("CorrectSE").playCount);
                 Assert.True(game.WaitFor(() => game.Get<TMPro.TMP_Text>("XAngText").text == "17[°]"));
                 game.Run("quit");
+                Assert.DoesNotContain("Exception", game.Log);
                 var eyes = Directory.GetFiles(Path.Combine(game.Root, "YOUR_RECORD"), "EyePosData_*.csv").Single();
                 Assert.Equal("1,Valid,-30,4,550,Valid,30,4,550", File.ReadAllLines(eyes)[1]);
                 var head = File.ReadAllLines(Directory.GetFiles(Path.Combine(game.Root, "YOUR_RECORD"), "HeadPosData_*.csv").Single());
