@@ -102,8 +102,7 @@ namespace EyeMoT.Heatmap
                 File.WriteAllText(folder + fileName + ".csv", csv.ToString());
 
                 new HeatMap_Calc.Calc_Class().Calc(xy, new[] { Screen.width, Screen.height }, points.Count, Radius, true, false, false, fileName, player);
-                Texture2D texture = new Texture2D(2, 2);
-                texture.LoadImage(File.ReadAllBytes(folder + fileName + "_HM.png"));
+                Texture2D texture = GazeView.ReadPng(folder + fileName + "_HM.png");
                 texture.name = fileName + "_HM";
                 picture.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
                 picture.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
