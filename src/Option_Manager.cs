@@ -416,9 +416,7 @@ public class Option_Manager : MonoBehaviour
         Collision_Size_num = float.Parse(SaveProcessClass.Get_UserData_Value(collision_size_key));
         LockOn_SE_Play = true;
         Dwell_Time_Sky_num = float.Parse(SaveProcessClass.Get_UserData_Value(dwell_time_Sky_key));
-        // Unlike the other dwell times, this one is read from SaveGame with a 0.5 default and not
-        // from the player profile. PlayerChanged, by contrast, reads it from the profile.
-        Dwell_Time_Dino_num = SaveGame.Load<float>(dwell_time_Dino_key, 0.5f);
+        Dwell_Time_Dino_num = float.Parse(SaveProcessClass.Get_UserData_Value(dwell_time_Dino_key));
         Dwell_Time_Invader_num = float.Parse(SaveProcessClass.Get_UserData_Value(dwell_time_Invader_key));
         Dwell_Time_Pop_num = float.Parse(SaveProcessClass.Get_UserData_Value(dwell_time_Pop_key));
         GameTime_Sky_num = float.Parse(SaveProcessClass.Get_UserData_Value(game_time_Sky_key));
@@ -479,7 +477,7 @@ public class Option_Manager : MonoBehaviour
 
         // The stored mode is accepted only if it is one of the dropdown options, "Explosion" or
         // "Expansion". Anything else is reset to "Explosion" and written back to the profile.
-        Beta_Mode = SaveGame.Load<string>(balloon_Mode_Key, "Explosion");
+        Beta_Mode = SaveProcessClass.Get_UserData_Value(balloon_Mode_Key);
 
         List<string> newOptions_2 = new List<string>() { "StarLight", "FireWorks","Fire","WavePattern" };
 
@@ -1034,9 +1032,7 @@ public class Option_Manager : MonoBehaviour
         Collision_Size_num = num;
         collision_size_txt.text = Collision_Size_num.ToString();
         collision_size_slider.value = Collision_Size_num;
-        // This saves through SaveGame rather than SaveProcessClass, unlike the button path. Awake
-        // and PlayerChanged reload from SaveProcessClass.
-        SaveGame.Save<float>(collision_size_key, Collision_Size_num);
+        SaveProcessClass.Set_Value(collision_size_key, Collision_Size_num.ToString());
     }
     //collision sizeのボタン
     private void Difficulty_Button_Init()

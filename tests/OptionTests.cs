@@ -101,6 +101,19 @@ public class OptionTests
     }
 
     [Fact]
+    public void TheDinoDwellTimeAndTheDifficultySliderAreKeptInTheProfileForTheNextStart()
+    {
+        using (var game = new Game())
+        {
+            game.Run("set DwellTimeDinoSlider 2.5", "call OptionCanvas Option_Manager.Update_Collision_Size_txt_for_Slider 3");
+            Assert.Equal("3", Settings(game)["Difficulty"]);
+            game.Restart();
+            Assert.Equal(2.5f, Option_Manager.Dwell_Time_Dino_num);
+            Assert.Equal(3f, Option_Manager.Collision_Size_num);
+        }
+    }
+
+    [Fact]
     public void SaveProcessClassReadsBackWhatItWrote()
     {
         using (var game = new Game())
