@@ -5,7 +5,7 @@ using BayatGames.SaveGameFree;
 
 /// <summary>
 /// One script drives two sliders, told apart by GameObject name: "Slider_2" for the background,
-/// "Slider_3" for its motion. Under any other name this_Slider stays unset.
+/// "Slider_3" for its motion. Under any other name Start sets up nothing.
 /// </summary>
 public class BackGroundSlider_Manager : MonoBehaviour {
 
@@ -30,6 +30,12 @@ public class BackGroundSlider_Manager : MonoBehaviour {
     private Image thisBtnImage;
     private Color on_Color;
     private Color off_Color;
+
+    // Set before any Start runs, so the background slider's Start can call MoveSliderValueChange
+    // on the motion slider whichever of the two starts first.
+    void Awake () {
+        this_Slider = this.GetComponent<Slider>();
+    }
 
 	// Use this for initialization
 	void Start () {
@@ -71,8 +77,8 @@ public class BackGroundSlider_Manager : MonoBehaviour {
             {
                 BackGroundState_txt.text = "Off";
                 BackGroundState_txt.transform.localPosition = offPos;
-                // Turning the background off also forces motion off and saves that. This calls the
-                // motion slider's instance, whose this_Slider is set only by its own Start.
+                // Turning the background off also forces motion off and saves that, through the
+                // motion slider's instance, whose this_Slider is set in its Awake.
                 BackMoveBtn.GetComponent<Slider>().value = 0f;
                 BackMoveBtn.GetComponent<BackGroundSlider_Manager>().MoveSliderValueChange();
                 FillObject.SetActive(true);
@@ -92,8 +98,8 @@ public class BackGroundSlider_Manager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        // The flag is shared, and whichever instance updates first clears it.
-        if(Option_Manager.ChangeValue_Backmove)
+        // The flag is shared: only the motion slider shows BackMove, so only it takes the flag.
+        if(Option_Manager.ChangeValue_Backmove && this.gameObject.name == "Slider_3")
         {
             Update_Display();
             Option_Manager.ChangeValue_Backmove = false;
