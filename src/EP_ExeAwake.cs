@@ -181,8 +181,9 @@ public class EP_ExeAwake : MonoBehaviour
     //終了時の処理
     private void OnApplicationQuit()
     {
-        // Asks the helper to exit, waits up to 1.5 s, then kills it if it is still running.
-        cmdprocess.StandardInput.WriteLine("exit");
+        // Asks the helper to exit (unless it is gone already), waits up to 1.5 s, then kills it
+        // if it is still running.
+        if (!cmdprocess.HasExited) cmdprocess.StandardInput.WriteLine("exit");
         cmdprocess.WaitForExit(1500);
         if (!cmdprocess.HasExited)
         {

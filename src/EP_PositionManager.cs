@@ -77,9 +77,13 @@ public class EP_PositionManager : MonoBehaviour
     {
         quitting = true;
         // StartCoroutine runs each method up to its first yield at once, and both write their
-        // whole file before yielding, so the files are complete before quitting goes on.
-        StartCoroutine(EyePos_Log());
-        StartCoroutine(HeadPos_Log());
+        // whole file before yielding, so the files are complete before quitting goes on. The
+        // lock keeps the tracker thread from adding samples while they are written.
+        lock (this)
+        {
+            StartCoroutine(EyePos_Log());
+            StartCoroutine(HeadPos_Log());
+        }
     }
 
     /// <summary>
@@ -108,7 +112,8 @@ public class EP_PositionManager : MonoBehaviour
         //デコーディングされたブロックをリストへ分裂
         string[] tobiiMsgBlock = msg.Split(blockSepChar);
 
-        //分離したブロックごとにデータ整形を行う
+        //分離したブロックごとにデータ整形を行う（ログの書き出しと同時に記録リストへ追加しない）
+        lock (this)
         for (int i = 0; i < tobiiMsgBlock.Length; i++)
         {
             // Empty blocks, such as the one after a trailing '#', are skipped.
@@ -446,6 +451,9 @@ public class EP_PositionManager : MonoBehaviour
                           headPosDataList[i].headPosX.ToString() + "," +
                           headPosDataList[i].headPosY.ToString() + "," +
                           headPosDataList[i].headPosZ.ToString() + ",,");                
+            }else{
+                // No position for this row: its five columns and the gap stay empty.
+                _sw.Write(",,,,,,");
             }
             if(i < headRotCnt){
             _sw.Write( headRotDataList[i].headValidityX + "," +

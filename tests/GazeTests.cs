@@ -105,7 +105,7 @@ public class GazeTests
     public void ThePositionCheckShowsTheHelpersSamplesAndLogsThemOnQuit()
     {
         var samples = Path.GetTempFileName();
-        File.WriteAllLines(samples, new[] { Good, "EyeMoTMouse@HeadRot@2@Valid@Valid@Valid@0.1@0.2@0.3#" });
+        File.WriteAllLines(samples, new[] { Good, "EyeMoTMouse@HeadRot@2@Valid@Valid@Valid@0.1@0.2@0.3#", "EyeMoTMouse@HeadRot@3@Valid@Valid@Valid@0.1@0.2@0.3#" });
         Environment.SetEnvironmentVariable("EYEMOT_HELPER_SAMPLES", samples);
         try
         {
@@ -118,12 +118,14 @@ public class GazeTests
                 foreach (var mark in new[] { "XCorrect", "YCorrect", "ZCorrect" }) Assert.True(game.Find(mark).activeSelf);
                 Assert.Equal(3, game.Get<AudioSource>("CorrectSE").playCount);
                 Assert.True(game.WaitFor(() => game.Get<TMPro.TMP_Text>("XAngText").text == "17[°]"));
-                game.Run("quit");
+                game.Run("wait 0.2", "quit");
                 Assert.DoesNotContain("Exception", game.Log);
                 var eyes = Directory.GetFiles(Path.Combine(game.Root, "YOUR_RECORD"), "EyePosData_*.csv").Single();
                 Assert.Equal("1,Valid,-30,4,550,Valid,30,4,550", File.ReadAllLines(eyes)[1]);
                 var head = File.ReadAllLines(Directory.GetFiles(Path.Combine(game.Root, "YOUR_RECORD"), "HeadPosData_*.csv").Single());
                 Assert.Equal("1,Valid,0,4,550,,Valid,0.1,Valid,0.2,Valid,0.3", head[1]);
+                // A rotation with no position beside it stays under the rotation headers.
+                Assert.Equal(",,,,,,Valid,0.1,Valid,0.2,Valid,0.3", head[2]);
             }
         }
         finally { Environment.SetEnvironmentVariable("EYEMOT_HELPER_SAMPLES", null); }
