@@ -63,6 +63,14 @@ public class TargetCreate_assessment : MonoBehaviour
 	private bool flag;
 
 	/// <summary>
+	/// Leaving the scene does the same as quitting.
+	/// </summary>
+	private void OnDestroy()
+	{
+		OnApplicationQuit();
+	}
+
+	/// <summary>
 	/// Closing the writer on quit flushes the last target's buffered samples to its file.
 	/// </summary>
 	private void OnApplicationQuit()
@@ -150,16 +158,9 @@ public class TargetCreate_assessment : MonoBehaviour
 		}
 		if (EndScript.timer >= limit)
 		{
-			// Past the fifteenth target nothing more spawns. The timer is not reset, so this
-			// branch runs every step and arraycount keeps climbing.
-			if (arraycount >= 15)
-			{
-				arraycount++;
-				return;
-			}
-			// arraycount >= 1 means a previous target exists. It is removed and the Det effect
-			// shows for 1 second.
-			if (arraycount >= 1 && arraycount < 15 && target_create != null)
+			// arraycount >= 1 means a previous target exists, the fifteenth too. It is removed
+			// and the Det effect shows for 1 second.
+			if (arraycount >= 1 && arraycount <= 15 && target_create != null)
 			{
 				GameObject original = UnityEngine.Object.Instantiate(Det.gameObject, target_create.GetComponent<Transform>().position, Quaternion.identity);
 				VibemanState.Write_Messeage("9");
@@ -171,8 +172,15 @@ public class TargetCreate_assessment : MonoBehaviour
 				Manager.target_count -= 2;
 				UnityEngine.Object.Destroy(original.gameObject, 1f);
 			}
-			// The time parts are not padded. A start at 9:05:03 gives "953array0.csv".
-			fi = new FileInfo(dateNow.Hour.ToString() + dateNow.Minute.ToString() + dateNow.Second.ToString() + "array" + arraycount.ToString() + ".csv");
+			// Past the fifteenth target nothing more spawns. The timer is not reset, so this
+			// branch runs every step and arraycount keeps climbing.
+			if (arraycount >= 15)
+			{
+				arraycount++;
+				return;
+			}
+			// The time parts are padded to two digits. A start at 9:05:03 gives "090503array0.csv".
+			fi = new FileInfo(dateNow.ToString("HHmmss") + "array" + arraycount.ToString() + ".csv");
 			if (sw != null)
 			{
 				sw.Close();
@@ -239,7 +247,9 @@ public class TargetCreate_assessment : MonoBehaviour
 			Gc_x[arraycount - 1] += Input.mousePosition.x;
 			Gc_y[arraycount - 1] += Input.mousePosition.y;
 			Gc_count[arraycount - 1]++;
-			target_create.GetComponent<Target_Manager>().distance_sum += Mathf.Sqrt((posX_rand - Input.mousePosition.x) * (posX_rand - Input.mousePosition.x) + (posY_rand - Input.mousePosition.y) * (posY_rand - Input.mousePosition.y));
+			// The target's position on screen, in pixels as the pointer is.
+			Vector3 onScreen = Camera.main.WorldToScreenPoint(target_create.transform.position);
+			target_create.GetComponent<Target_Manager>().distance_sum += Mathf.Sqrt((onScreen.x - Input.mousePosition.x) * (onScreen.x - Input.mousePosition.x) + (onScreen.y - Input.mousePosition.y) * (onScreen.y - Input.mousePosition.y));
 			target_create.GetComponent<Target_Manager>().distance_count++;
 		}
 		else

@@ -32,19 +32,27 @@ public class AssessmentTests
                     Assert.NotNull(Host.Objects().FirstOrDefault(g => g.name == "Det(Clone)"));
                     game.Run("wait 1.1");
                     Assert.Null(Host.Objects().FirstOrDefault(g => g.name == "Det(Clone)"));
-                    var seen = Enumerable.Range(0, 14).Select(_ =>
+                    var seen = Enumerable.Range(0, 14).Select(k =>
                     {
                         var target = Target();
                         var spot = target.transform.position;
+                        var samples = target.GetComponent<Target_Manager>();
                         for (int i = 0; i < 120 && target != null; i++) { game.Aim(spot); Host.Frame(); }
                         Assert.True(target == null);
+                        // From the second on, the gaze rested on each target all its time, so its
+                        // samples lie no pixel away from it.
+                        if (k > 0) Assert.InRange(samples.distance_sum / samples.distance_count, 0f, 1f);
                         Assert.True(game.WaitFor(() => Target() != null || Manager.Complete_flag == 1, 2));
                         return spot;
                     }).ToList();
                     Assert.Equal(14, seen.Distinct().Count());
                     Assert.True(game.WaitFor(() => Manager.Complete_flag == 1, 6));
                     Assert.True(game.Find("TitleBtn").activeSelf);
+                    // Leaving the scene closes the last target's file with all its samples.
+                    game.Run("enter TitleBtn", "wait 1.1");
+                    Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
                     var files = Directory.GetFiles(game.Root, "*array*.csv").OrderBy(f => f.Length).ThenBy(f => f).ToList();
+                    Assert.InRange(File.ReadAllLines(files.Last()).Length, 20, 31);
                     Assert.Equal(15, files.Count);
                     var lines = File.ReadAllLines(files.First(f => f.EndsWith("array5.csv")));
                     var spot5 = seen[4];
