@@ -92,15 +92,15 @@ public class BalloonLocusCreate : MonoBehaviour
             GameObject EmptyObject2;
             try
             {
-                // A balloon never seen on screen has an empty path, so this index fails and the
-                // remaining balloons are not drawn.
+                // A balloon never seen on screen has an empty path, so this index fails: that
+                // balloon is skipped and the remaining balloons are still drawn.
                 EmptyObject2 = Instantiate(EmptyObject, Locus[i][0], Quaternion.identity);
             }
             catch
             {
                 Debug.Log("ここへきた。iは" + i + "です。");
                 LocusPos.Clear();
-                break;
+                continue;
             }
 
             EmptyObject2.transform.parent = drawCanvas.transform;

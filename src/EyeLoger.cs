@@ -48,7 +48,7 @@ public class EyeLoger : MonoBehaviour
         // File name is prefixed with the start time as yyyyMMddHHmmss; AppendText adds to an
         // existing file.
         StreamWriter sw = new FileInfo(gamestarttime + "EyeMoT3D_Game_00.csv").AppendText();
-        for (int i = 0; i < countend - 1; i++)
+        for (int i = 0; i < countend; i++)
         {
             sw.Write(GameTime[i].ToString("f3"));
             sw.Write(",");

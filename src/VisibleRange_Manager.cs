@@ -23,9 +23,9 @@ public class VisibleRange_Manager : MonoBehaviour
 		if(Manager.GameModeName == "Normal")
 			Center.position = new Vector3(0, 0, 20);
 		distance = Vector3.Distance(transform.position, Center.position);
+		rayMask = 1 << LayerMask.NameToLayer("RayWall");
 		Cam_Min = GetRayhitPos(new Vector3(0, 0, 0));
 		Cam_Max = GetRayhitPos(new Vector3(1, 1, 0));
-		rayMask = 1 << LayerMask.NameToLayer("RayWall");
 		Debug.Log("rayMask: " + rayMask);
 	}
 

@@ -264,6 +264,7 @@ public class ball_F : MonoBehaviour
                 else
                 {
                     Destroy(this.gameObject); //画面枠外の時に消す
+                    enabled = false; // Destroy waits for the frame's end, so a second fixed step in this frame must not count it again
                     // All removal paths must update these four counters together, or target_count
                     // and the miss tally drift.
                     Manager.destroy_count++;       //総生成数のカウント
@@ -300,6 +301,7 @@ public class ball_F : MonoBehaviour
                 else
                 {
                     Destroy(this.gameObject); //画面枠外の時に消す
+                    enabled = false;
 
                     Manager.destroy_count++;       //総生成数のカウント
 
@@ -318,6 +320,7 @@ public class ball_F : MonoBehaviour
                 else
                 {
                     Destroy(this.gameObject); //画面枠外の時に消す
+                    enabled = false;
 
                     Manager.destroy_count++;       //総生成数のカウント
 
@@ -351,6 +354,7 @@ public class ball_F : MonoBehaviour
                 else
                 {
                     Destroy(this.gameObject); //画面枠外の時に消す
+                    enabled = false;
                     Manager.destroy_count++;       //総生成数のカウント
                     Manager.target_count = Manager.target_count - 1;     //画面内の標的カウントの減算
                     Create_Target.Generate = true;                       //標的生成を再開させる合図をCreate_Targetスクリプトへ
@@ -455,6 +459,7 @@ public class ball_F : MonoBehaviour
     public void DestroyObject()
     {
         Destroy(this.gameObject); 
+        enabled = false;
         
         Manager.destroy_count++;       //総生成数のカウント
 
