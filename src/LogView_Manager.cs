@@ -166,6 +166,7 @@ public class LogView_Manager : MonoBehaviour
                     }
                     else break;
                 }
+                reader.Close();
                 once_Read = false;
             }
             else{
@@ -231,6 +232,7 @@ public class LogView_Manager : MonoBehaviour
                                     dataReadCount++;
                                 }
                             }
+                            reader.Close();
                             dataReadCount = 0;
                             once_Read = false;
 
@@ -263,6 +265,7 @@ public class LogView_Manager : MonoBehaviour
                                 }
                                 else break;
                             }
+                            reader.Close();
                             once_Read = false;
                             image_Path[i,0] = HM_path[0];
                         }
@@ -293,6 +296,7 @@ public class LogView_Manager : MonoBehaviour
                                     dataReadCount++;
                                 }
                             }
+                            reader.Close();
                             dataReadCount = 0;
                             once_Read = false;
 
@@ -349,14 +353,17 @@ public class LogView_Manager : MonoBehaviour
                             Debug.Log(totalDistance[i]);
                         }
 
-                        // Loads each PNG path through WWW and wraps the texture in a sprite.
-                        // Column 0 is the heatmap and column 1 is the gaze path.
+                        // Loads each PNG file through WWW (as a file:// URL, waiting until it is
+                        // read) and wraps the texture in a sprite. Column 0 is the heatmap and
+                        // column 1 is the gaze path.
                         for(int i = 0;i < image_Path.GetLength(0);i++){
-                            www = new WWW(image_Path[i,0]);
+                            www = new WWW("file://" + image_Path[i,0]);
+                            while (!www.isDone) { }
                             texture = www.texture;
                             HeatMap_And_Line_Sprite[i,0] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
 
-                            www = new WWW(image_Path[i,1]);
+                            www = new WWW("file://" + image_Path[i,1]);
+                            while (!www.isDone) { }
                             texture = www.texture;
                             HeatMap_And_Line_Sprite[i,1] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
                         }

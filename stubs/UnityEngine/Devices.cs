@@ -53,6 +53,8 @@ namespace UnityEngine
             string path = url.StartsWith("file://") ? new Uri(url).LocalPath : url;
             bytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
         }
+        /// <summary>The file is read in the constructor.</summary>
+        public bool isDone => true;
         public Texture2D texture
         {
             get
