@@ -24,7 +24,7 @@ public class Open_File_Dialog_Btn : MonoBehaviour
         // Falls back to the YOUR_RESOURCES folder beside the Assets folder when nothing has been
         // saved.
         all_path = SaveGame.Load<string>("YOUR_RESOURCES", UnityEngine.Application.dataPath + "/../YOUR_RESOURCES/");
-        File_Name_Text.text = Path.GetFileName(all_path);
+        File_Name_Text.text = Path.GetFileName(all_path.TrimEnd('/'));
     }
 
     // Start is called before the first frame update

@@ -36,6 +36,7 @@ public class Sample_SerialComunicate : MonoBehaviour
             SerialPort port = new SerialPort(arr_port,9600);
             try{
 
+                port.Open();
                 port.WriteLine("areyouswich");
                 // Only the first comma-separated field of the reply is checked. The first port
                 // answering "yes" wins; otherwise "NotFiend" is returned.

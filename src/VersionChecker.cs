@@ -43,7 +43,8 @@ public class VersionChecker : MonoBehaviour
 			for (int i = 0; i < strSplit_NetVer.Length; i++)
 			{
 				int num_Net = int.Parse(strSplit_NetVer[i]);
-				int num_Use = int.Parse(strSplit_UseVer[i]);
+				// A part the app's version lacks counts as 0, so 1.0.0.1 is newer than 1.0.0.
+				int num_Use = i < strSplit_UseVer.Length ? int.Parse(strSplit_UseVer[i]) : 0;
 				if (num_Net > num_Use)
 				{
 					linkBtn.SetActive(true);
