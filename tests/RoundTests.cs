@@ -22,6 +22,8 @@ public class RoundTests
     /// <summary>The gaze rests on the balloon, following it, until it pops.</summary>
     static void Pop(Game game, GameObject balloon)
     {
+        // Another balloon that drifts before it for the dwell time would pop too: only this one takes the gaze.
+        foreach (var other in Balloons().Where(b => b != balloon)) other.GetComponent<Target_Manager>().enabled = false;
         for (int i = 0; i < 200 && balloon != null; i++)
         {
             game.Aim(balloon.transform.position);
