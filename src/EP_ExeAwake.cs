@@ -162,8 +162,9 @@ public class EP_ExeAwake : MonoBehaviour
             }
             else if (s == "StartUp")
             {
-                // Answers a StartUp line with mouse_off, keeping gaze control off.
-                cmdprocess.StandardInput.WriteLine("mouse_off");
+                // Answers a StartUp line with mouse_off, keeping gaze control off; written on the
+                // main thread, as every other command is, so that two writes never meet.
+                main_thread.Post(_ => cmdprocess.StandardInput.WriteLine("mouse_off"), null);
             }
             else if (s.Contains("EyeMoTMouse"))
             {
@@ -219,14 +220,15 @@ public class EP_ExeAwake : MonoBehaviour
 
     /// <summary>
     /// async void, so callers cannot await it or catch its exceptions; a 100 ms gap separates the
-    /// name request from PositionStart.
+    /// name request from PositionStart. Both are written at once, as every other command is: a
+    /// write still under way refuses the next one.
     /// </summary>
     public async void PositionManager_Start(EP_PositionManager ep)
     {
         ep_pm = ep;
-        await cmdprocess.StandardInput.WriteLineAsync("EyeTracker_Name");
+        cmdprocess.StandardInput.WriteLine("EyeTracker_Name");
         await Task.Delay(100);
-        await cmdprocess.StandardInput.WriteLineAsync("PositionStart");
+        cmdprocess.StandardInput.WriteLine("PositionStart");
     }
 
     public async void PositionManager_End()
