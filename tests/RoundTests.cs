@@ -68,7 +68,10 @@ public class RoundTests
                 Assert.Equal(System.Drawing.Color.Red.ToArgb(), map.GetPixel(300, 1079 - 300).ToArgb());
                 var shorter = map.GetPixel(1500, 1079 - 800);
                 Assert.True(shorter.A > 0 && shorter.R < 255);
-                Assert.Equal(0, map.GetPixel(1900, 20).A);
+                // No heat where no gaze came: the corner farthest from the samples (the popped balloon flew anywhere).
+                var gaze = log.Skip(1).Select(l => l.Split(',')).Select(c => new Vector2(int.Parse(c[1]), int.Parse(c[2]))).ToList();
+                var corner = new[] { new Vector2(0, 0), new Vector2(1919, 0), new Vector2(0, 1079), new Vector2(1919, 1079) }.OrderByDescending(c => gaze.Min(p => (p - c).magnitude)).First();
+                Assert.Equal(0, map.GetPixel((int)corner.x, 1079 - (int)corner.y).A);
             }
             game.Run("enter TitleBtn", "wait 1.1");
             Assert.Equal("TitleScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
