@@ -1,5 +1,5 @@
 // The start: registers the game's scenes, loads the title (the licence screen stands before any
-// other scene) and turns typed commands into pointer, key and frame input (shared/JOBS.md).
+// other scene) and turns typed commands into pointer, key and frame input.
 using System;
 using System.Globalization;
 using System.IO;

@@ -1,5 +1,5 @@
 // The game's scenes as the start builds them: just the objects, components, Inspector values and
-// Inspector-bound listeners that the scripts look up or call. Build order as in shared/JOBS.md.
+// Inspector-bound listeners that the scripts look up or call, in build order.
 using System;
 using HeartbeatTrend;
 using ImageSlider;

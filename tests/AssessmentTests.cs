@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 15: the assessment, with the vibration device on a pseudo-terminal.
+// The assessment, with the vibration device on a pseudo-terminal.
 public class AssessmentTests
 {
     static GameObject Target() => Host.Objects().FirstOrDefault(g => g.name == "AssessmentTarget(Clone)");

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 16: the cube wall, easy and hard layouts.
+// The cube wall, easy and hard layouts.
 public class CubeWallTests
 {
     /// <summary>The gaze rests on the block until the wall counts it.</summary>

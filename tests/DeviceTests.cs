@@ -11,7 +11,7 @@ using UnityEngine.UI;
 using Xunit;
 using Bitmap = System.Drawing.Bitmap;
 
-// Jobs 9, 17 and 18: record switch and microphones, the log viewer, the heart-rate trend.
+// Record switch and microphones, the log viewer, the heart-rate trend.
 public class DeviceTests
 {
     [Fact]

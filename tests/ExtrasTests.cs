@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 19-24: image slider, screenshot, update check, switch box, GUI demo, scene dressing.
+// Image slider, screenshot, update check, switch box, GUI demo, scene dressing.
 public class ExtrasTests
 {
     static Vector2 At(Game game, string path) => game.Find(path).GetComponent<RectTransform>().anchoredPosition;

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 7, 8, 12 and 13: gaze trace, gaze marker, the gaze helper, the eye-position check.
+// Gaze trace, gaze marker, the gaze helper, the eye-position check.
 public class GazeTests
 {
     static int Segments(Game game, string bucket = null) =>

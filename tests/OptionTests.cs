@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 5, 6 and 11: per-player settings, the option switches, the general settings file.
+// Per-player settings, the option switches, the general settings file.
 public class OptionTests
 {
     static Dictionary<string, string> Settings(Game game, string profile = "00_Guest") =>

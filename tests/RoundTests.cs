@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 14: the balloon round in EasyScene.
+// The balloon round in EasyScene.
 public class RoundTests
 {
     static List<GameObject> Balloons() => Host.Objects().Where(g => g.name == "Balloon(Clone)").ToList();

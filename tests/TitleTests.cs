@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 1-4: title and Escape, the licence agreement, the save folders, the mode choice by dwell.
+// Title and Escape, the licence agreement, the save folders, the mode choice by dwell.
 public class TitleTests
 {
     static string Scene => SceneManager.GetActiveScene().name;
