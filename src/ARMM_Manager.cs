@@ -30,19 +30,18 @@ public class ARMM_Manager : MonoBehaviour
 		{
 			mike_dropdown.ClearOptions();
 			string[] devices = Microphone.devices;
-			List<string> list = new List<string>();
+			List<string> options = new List<string>();
 			// "None" is always option 0 and is the default when nothing is saved.
-			list.Add("None");
-			string[] array = devices;
-			foreach (string text in array)
+			options.Add(UnUseMike);
+			foreach (string device in devices)
 			{
 				try
 				{
-					Microphone.GetDeviceCaps(text, out var minFreq, out var _);
-					if (Microphone.Start(text, loop: true, 1, 44100) != null)
+					Microphone.GetDeviceCaps(device, out var minFreq, out var _);
+					if (Microphone.Start(device, loop: true, 1, Frequency) != null)
 					{
-						list.Add(text);
-						ErrorTextOutputer.AddLogText(text + "::" + 44100.ToString());
+						options.Add(device);
+						ErrorTextOutputer.AddLogText(device + "::" + Frequency.ToString());
 					}
 				}
 				catch (Exception ex)
@@ -51,17 +50,17 @@ public class ARMM_Manager : MonoBehaviour
 				}
 				finally
 				{
-					Microphone.End(text);
+					Microphone.End(device);
 				}
 			}
-			mike_dropdown.AddOptions(list);
-			mike_dropdown.value = list.IndexOf(BayatGames.SaveGameFree.SaveGame.Load("selectMike", "None"));
+			mike_dropdown.AddOptions(options);
+			mike_dropdown.value = options.IndexOf(BayatGames.SaveGameFree.SaveGame.Load(SELECT_MIKE, UnUseMike));
 			// This reads the caption, so select_microphone matches what the dropdown shows.
 			select_microphone = mike_dropdown.captionText.text.ToString();
 			mike_dropdown.onValueChanged.AddListener(delegate
 			{
 				select_microphone = mike_dropdown.captionText.text.ToString();
-				BayatGames.SaveGameFree.SaveGame.Save("selectMike", mike_dropdown.captionText.text);
+				BayatGames.SaveGameFree.SaveGame.Save(SELECT_MIKE, mike_dropdown.captionText.text);
 			});
 		}
 	}

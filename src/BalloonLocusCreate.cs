@@ -18,7 +18,7 @@ public class BalloonLocusCreate : MonoBehaviour
     List<Color> colors;
     [SerializeField] GameObject EmptyObject;
     [SerializeField] Material LRMaterial;
-    bool debugbool;
+    bool clearedDestroyReported;
     GameObject drawCanvas;
     RectTransform drawCanvasRect;
     float drawCanvasPos_Z;
@@ -30,7 +30,7 @@ public class BalloonLocusCreate : MonoBehaviour
 	void Start ()
     {
         balloonNum = 0;
-        debugbool = false;
+        clearedDestroyReported = false;
         Locus = new List<List<Vector3>>();
         ScreenPos = new List<List<Vector2>>();
         startPos = new List<Vector3>();
@@ -51,7 +51,7 @@ public class BalloonLocusCreate : MonoBehaviour
         // clearing. created stops it repeating.
         if (Manager.ClearFlg && !created)
         {
-            if (debugbool || Create_Target.InCoroutine)
+            if (clearedDestroyReported || Create_Target.InCoroutine)
             {
                 Debug.Log("CreateStart!");
                 CreateLucusLine();
@@ -89,12 +89,12 @@ public class BalloonLocusCreate : MonoBehaviour
             saveList = new List<Vector3>(LocusPos);
             Locus.Add(saveList);
 
-            GameObject EmptyObject2;
+            GameObject lineObject;
             try
             {
                 // A balloon never seen on screen has an empty path, so this index fails: that
                 // balloon is skipped and the remaining balloons are still drawn.
-                EmptyObject2 = Instantiate(EmptyObject, Locus[i][0], Quaternion.identity);
+                lineObject = Instantiate(EmptyObject, Locus[i][0], Quaternion.identity);
             }
             catch
             {
@@ -103,12 +103,12 @@ public class BalloonLocusCreate : MonoBehaviour
                 continue;
             }
 
-            EmptyObject2.transform.parent = drawCanvas.transform;
-            EmptyObject2.layer = 16;
+            lineObject.transform.parent = drawCanvas.transform;
+            lineObject.layer = 16;
             startPos[i] = new Vector3(startPos[i].x, startPos[i].y, drawCanvasPos_Z);
-            EmptyObject2.transform.localPosition = startPos[i];
+            lineObject.transform.localPosition = startPos[i];
 
-            LineRenderer lR = EmptyObject2.AddComponent<LineRenderer>();
+            LineRenderer lR = lineObject.AddComponent<LineRenderer>();
             // The points are world positions, which LineRenderer uses by default, so placing the
             // object does not shift the line.
             lR.positionCount = Locus[i].Count;
@@ -141,7 +141,7 @@ public class BalloonLocusCreate : MonoBehaviour
         // Create_Target.InCoroutine.
         if (ClearedDestroy)
         {
-            debugbool = true;
+            clearedDestroyReported = true;
             ClearedDestroy = false;
             Debug.Log("ここに来てください。お願いします。");
         }

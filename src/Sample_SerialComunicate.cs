@@ -27,10 +27,10 @@ public class Sample_SerialComunicate : MonoBehaviour
     //接続されているスイッチボックスが使うポートを返す
     private string Return_ConnectPort(){
         // Lists names of serial ports present on this machine.
-        string[] array = SerialPort.GetPortNames();
+        string[] portNames = SerialPort.GetPortNames();
 
         //プレイヤーは大抵PCに複数接続の可能性はない
-        foreach(string arr_port in array){
+        foreach(string arr_port in portNames){
 
             // Each port is probed at 9600 baud. Any exception just moves on to the next port.
             SerialPort port = new SerialPort(arr_port,9600);

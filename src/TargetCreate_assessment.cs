@@ -60,7 +60,7 @@ public class TargetCreate_assessment : MonoBehaviour
 
 	private float intervalTime = 1f;
 
-	private bool flag;
+	private bool target_spawned;
 
 	/// <summary>
 	/// Leaving the scene does the same as quitting.
@@ -84,7 +84,7 @@ public class TargetCreate_assessment : MonoBehaviour
 
 	private void Start()
 	{
-		flag = false;
+		target_spawned = false;
 		sizedown = 1f;
 		Gc_x = new float[15];
 		Gc_y = new float[15];
@@ -98,8 +98,8 @@ public class TargetCreate_assessment : MonoBehaviour
 			{
 				// This is a 5x3 grid, and i + j*5 fills each index 0..14 once. x runs from -14 to
 				// 13.52 in steps of 6.88, and y from -7.2 to 6.0 in steps of 6.6.
-				pos_array[i + j * 5].x = -14f + (float)i * 4f * 1.72f;
-				pos_array[i + j * 5].y = -7.2f + (float)j * 4f * 1.65f;
+				pos_array[i + j * 5].x = -14f + i * 4f * 1.72f;
+				pos_array[i + j * 5].y = -7.2f + j * 4f * 1.65f;
 			}
 		}
 		arraycount = 0;
@@ -115,8 +115,8 @@ public class TargetCreate_assessment : MonoBehaviour
 		{
 			for (int l = 0; l <= 2; l++)
 			{
-				posX_rand = -14f + (float)k * 4f * 1.72f;
-				posY_rand = -7.2f + (float)l * 4f * 1.65f;
+				posX_rand = -14f + k * 4f * 1.72f;
+				posY_rand = -7.2f + l * 4f * 1.65f;
 				rand_color = UnityEngine.Random.Range(0, 3);
 				// This uses the same grid unshuffled, with a 0.5 break time against 1.5 in
 				// Assessment.
@@ -162,7 +162,7 @@ public class TargetCreate_assessment : MonoBehaviour
 			// and the Det effect shows for 1 second.
 			if (arraycount >= 1 && arraycount <= 15 && target_create != null)
 			{
-				GameObject original = UnityEngine.Object.Instantiate(Det.gameObject, target_create.GetComponent<Transform>().position, Quaternion.identity);
+				GameObject det_effect = UnityEngine.Object.Instantiate(Det.gameObject, target_create.GetComponent<Transform>().position, Quaternion.identity);
 				VibemanState.Write_Messeage("9");
 				start_flag = true;
 				startcount = 0;
@@ -170,7 +170,7 @@ public class TargetCreate_assessment : MonoBehaviour
 				UnityEngine.Object.Destroy(target_create);
 				Manager.destroy_count++;
 				Manager.target_count -= 2;
-				UnityEngine.Object.Destroy(original.gameObject, 1f);
+				UnityEngine.Object.Destroy(det_effect.gameObject, 1f);
 			}
 			// Past the fifteenth target nothing more spawns. The timer is not reset, so this
 			// branch runs every step and arraycount keeps climbing.
@@ -214,7 +214,7 @@ public class TargetCreate_assessment : MonoBehaviour
 			// Gc_count is arraycount - 1.
 			arraycount++;
 			limit = 5;
-			flag = true;
+			target_spawned = true;
 		}
 		else if (target_create != null)
 		{
@@ -255,14 +255,14 @@ public class TargetCreate_assessment : MonoBehaviour
 		else
 		{
 			// The target was popped early. Setting the timer to limit makes the next step spawn
-			// the next target, and flag makes this happen only once.
-			if (flag)
+			// the next target, and target_spawned makes this happen only once.
+			if (target_spawned)
 			{
 				limit = 5;
 				EndScript.timer = limit;
 				EndScript.set_time = 0f;
 				start_flag = true;
-				flag = false;
+				target_spawned = false;
 			}
 		}
 	}

@@ -14,8 +14,8 @@ public class target_rotate : MonoBehaviour
     void Update()
     {
 			// The object's local up axis is used, so it orbits target at speed degrees per second.
-			Vector3 p = transform.TransformDirection(Vector3.up);
+			Vector3 axis = transform.TransformDirection(Vector3.up);
 
-			transform.RotateAround(target.position, p ,speed * Time.deltaTime);
+			transform.RotateAround(target.position, axis ,speed * Time.deltaTime);
 	}
 }

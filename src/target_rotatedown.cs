@@ -15,8 +15,8 @@ public class target_rotatedown : MonoBehaviour
     void Update()
     {
 			// The local down axis orbits opposite to target_rotate.
-			Vector3 p = transform.TransformDirection(Vector3.down);
+			Vector3 axis = transform.TransformDirection(Vector3.down);
 
-			transform.RotateAround(target.position, p ,speed * Time.deltaTime);
+			transform.RotateAround(target.position, axis ,speed * Time.deltaTime);
 	}
 }
