@@ -26,7 +26,7 @@ public class EP_ExeAwake : MonoBehaviour
     private Image eye_image;
     public static Process cmdprocess { get; private set; }
 
-    private string s;
+    private string output_line;
     /// <summary>
     /// True while gaze control is on; static so a button found after a scene change gets the
     /// matching colour.
@@ -62,9 +62,9 @@ public class EP_ExeAwake : MonoBehaviour
     private void SerchEyeMoTButtonImage()
     {
         // 視線モードボタンのImageコンポーネントを取得する
-        GameObject gameObject = GameObject.FindGameObjectWithTag("exe_awake");
-        eye_image = gameObject.GetComponent<Image>();
-        eye_button = gameObject.GetComponent<Button>();
+        GameObject eye_button_object = GameObject.FindGameObjectWithTag("exe_awake");
+        eye_image = eye_button_object.GetComponent<Image>();
+        eye_button = eye_button_object.GetComponent<Button>();
         eye_button.onClick.AddListener(delegate { ClickedGazeBtn(); });
 
         // White means gaze control on, grey off.
@@ -149,32 +149,32 @@ public class EP_ExeAwake : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(args.Data))
         {
-            s = args.Data.Trim();
-            Debug.Log("s:" + s);
+            output_line = args.Data.Trim();
+            Debug.Log("s:" + output_line);
 
-            if (s == "0")
+            if (output_line == MOUSE_ON)
             {
                 Debug.Log("Yes!");
             }
-            else if (s == "1")
+            else if (output_line == MOUSE_OFF)
             {
                 Debug.Log("No!");
             }
-            else if (s == "StartUp")
+            else if (output_line == "StartUp")
             {
                 // Answers a StartUp line with mouse_off, keeping gaze control off; written on the
                 // main thread, as every other command is, so that two writes never meet.
                 main_thread.Post(_ => cmdprocess.StandardInput.WriteLine("mouse_off"), null);
             }
-            else if (s.Contains("EyeMoTMouse"))
+            else if (output_line.Contains("EyeMoTMouse"))
             {
-                TobiiDataSepManage(s);
+                TobiiDataSepManage(output_line);
             }
-            else if(s.Contains("Tobii_"))
+            else if(output_line.Contains("Tobii_"))
             {
                 // For example, "Tobii_ABC" passes "ABC"; text after a second underscore is
                 // dropped.
-                EyeTrackerDeviceName(s.Split('_')[1]);
+                EyeTrackerDeviceName(output_line.Split('_')[1]);
             }
         }
     }

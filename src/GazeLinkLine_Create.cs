@@ -217,22 +217,22 @@ public class GazeLinkLine_Create : MonoBehaviour
         var a = (vec_1.x - vec_2.x);
         var b = (vec_1.y - vec_2.y);
         var c = Mathf.Sqrt(Mathf.Pow(a, 2) + Mathf.Pow(b, 2));
-        var d = Instantiate(gazeLinkLine_Obj);
-        d.name = time.ToString();
-        d.transform.SetParent(gazeLinkLineCanvas_Transform,false);
+        var gazeLinkLineObj = Instantiate(gazeLinkLine_Obj);
+        gazeLinkLineObj.name = time.ToString();
+        gazeLinkLineObj.transform.SetParent(gazeLinkLineCanvas_Transform,false);
         // As the first sibling, the segment is drawn behind the other children of the canvas.
-        d.transform.SetAsFirstSibling();
-        d.GetComponent<RectTransform>().sizeDelta = new Vector2(c, gazeLinkLineSize);
-        d.transform.position = new Vector3(vec_1.x + -a / 2, vec_1.y + -b / 2, 0);
+        gazeLinkLineObj.transform.SetAsFirstSibling();
+        gazeLinkLineObj.GetComponent<RectTransform>().sizeDelta = new Vector2(c, gazeLinkLineSize);
+        gazeLinkLineObj.transform.position = new Vector3(vec_1.x + -a / 2, vec_1.y + -b / 2, 0);
         // Converts radians to degrees for the z rotation.
-        d.transform.localEulerAngles = new Vector3(0.0f, 0.0f, Mathf.Atan2(b, a) * 360 / (Mathf.PI * 2));
+        gazeLinkLineObj.transform.localEulerAngles = new Vector3(0.0f, 0.0f, Mathf.Atan2(b, a) * 360 / (Mathf.PI * 2));
         // The int bucket becomes a float key, the same way FixedUpdate's int loops is converted,
         // so lookups match.
         if (!gazeLinkLineObj_Dic.ContainsKey(time))
         {
             gazeLinkLineObj_Dic.Add(time, new List<GameObject>());
         }
-        gazeLinkLineObj_Dic[time].Add(d);
+        gazeLinkLineObj_Dic[time].Add(gazeLinkLineObj);
         yield return null;
     }
 }

@@ -164,7 +164,7 @@ public class GazeView : MonoBehaviour
     void Start()
     {
         // Canvasのサイズを画面に合わせる
-        gazeprot_canvas.GetComponent<RectTransform>().sizeDelta = (Vector2)new Vector2(UnityEngine.Screen.width, UnityEngine.Screen.height);
+        gazeprot_canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(UnityEngine.Screen.width, UnityEngine.Screen.height);
 
         heatmap_flag = 0;
         count = 0;

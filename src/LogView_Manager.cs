@@ -464,16 +464,16 @@ public class LogView_Manager : MonoBehaviour
     }
 
     private void ThreadWorks_HM(){
-        HeatMap_Calc.Calc_Class Test = new HeatMap_Calc.Calc_Class();
+        HeatMap_Calc.Calc_Class calc_Class = new HeatMap_Calc.Calc_Class();
         // The three flags choose the output type: this call asks for the heatmap only.
-        Test.Calc(eyeData, displaySize, num_of_Data, radius, true, false, false, send_Name, Option_Manager.PlayerName);
+        calc_Class.Calc(eyeData, displaySize, num_of_Data, radius, true, false, false, send_Name, Option_Manager.PlayerName);
         again_ReadCSV = true;
     }
 
     private void ThreadWorks_Line(){
-        HeatMap_Calc.Calc_Class Test = new HeatMap_Calc.Calc_Class();
+        HeatMap_Calc.Calc_Class calc_Class = new HeatMap_Calc.Calc_Class();
         // The flags ask for the gaze-path output, not the heatmap.
-        Test.Calc(eyeData, displaySize, num_of_Data, radius, false, true, true, send_Name, Option_Manager.PlayerName);
+        calc_Class.Calc(eyeData, displaySize, num_of_Data, radius, false, true, true, send_Name, Option_Manager.PlayerName);
         again_ReadCSV = true;
     }
 }

@@ -37,7 +37,7 @@ public class MouseHit_Hard : MonoBehaviour
                 Dangle_flag[i,j] = Random.Range(0, 12);
 
                 if(Dangle_flag[i,j]==2){
-                   Cubes[i,j] = (GameObject) Instantiate (original_cyl);
+                   Cubes[i,j] = Instantiate (original_cyl);
                    // Cell (0,0) lands at (10, 1.4) and cell (23,14) at (28.4, -7). Cylinders sit
                    // at z -0.05, cubes at -0.01.
                    Cubes[i,j].transform.Translate(i*0.8f+10f, (-1)*j*0.6f+1.4f, (-1)*0.05f);
@@ -52,7 +52,7 @@ public class MouseHit_Hard : MonoBehaviour
                        Cubes[i,j].GetComponent<HingeJoint>().anchor=new Vector3(0.3f,-0.1f,0f);
                    }
                 }else{
-                   Cubes[i,j] = (GameObject) Instantiate (original);
+                   Cubes[i,j] = Instantiate (original);
                    Cubes[i,j].transform.Translate(i*0.8f+10f, (-1)*j*0.6f+1.4f, (-1)*0.01f);
                 }
             }

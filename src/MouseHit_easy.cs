@@ -42,7 +42,7 @@ public class MouseHit_easy : MonoBehaviour
                 Dangle_flag[i,j] = Random.Range(0, 12);
 
                 if(Dangle_flag[i,j]==2){
-                   Cubes[i,j] = (GameObject) Instantiate (original_cyl);
+                   Cubes[i,j] = Instantiate (original_cyl);
                    // Cell (0,0) lands at (10.7, 1.4) and cell (8,4) at (27.5, -5.8). Cylinders sit
                    // at z -0.06, in front of cubes at -0.01.
                    Cubes[i,j].transform.Translate(i*2.1f+10.7f, (-1)*j*1.8f+1.4f, (-1)*0.06f);
@@ -56,7 +56,7 @@ public class MouseHit_easy : MonoBehaviour
                        Cubes[i,j].GetComponent<HingeJoint>().anchor=new Vector3(-0.6f,0.4f,0f);
                    }
                 }else{
-                   Cubes[i,j] = (GameObject) Instantiate (original);
+                   Cubes[i,j] = Instantiate (original);
                    Cubes[i,j].transform.Translate(i*2.1f+10.7f, (-1)*j*1.8f+1.4f, (-1)*0.01f);
                 }
             }

@@ -109,8 +109,8 @@ public class ball_F : MonoBehaviour
 
         }else if(Option_Manager.TargetType == 1) //箱型ターゲットの場合
         {
-            // Aims along this object's own z, so the box gets no forward tilt, then line 220 keeps
-            // only its z roll.
+            // Aims along this object's own z, so the box gets no forward tilt, then the eulerAngles
+            // line below keeps only its z roll.
             ball.transform.LookAt(new Vector3(0, moveY_rand, this.transform.position.z));
 
             if (Option_Manager.TargetMove_str == "Flow")
@@ -229,8 +229,8 @@ public class ball_F : MonoBehaviour
         }
 
 
-        Vector3 vec1 = VisibleRange_Manager.Cam_Min;
-        Vector3 vec2 = VisibleRange_Manager.Cam_Max;
+        Vector3 camMin = VisibleRange_Manager.Cam_Min;
+        Vector3 camMax = VisibleRange_Manager.Cam_Max;
 
         /////通常生成音ありの時
         if (Option_Manager.BalloonAppearanceMode == 0)
@@ -257,7 +257,7 @@ public class ball_F : MonoBehaviour
                 }
                 // The margin lets a target near the edge go only once at least half of it is out
                 // of view.
-                if ((ball.transform.position.x <= vec2.x + t_Size.x && ball.transform.position.x >= vec1.x - t_Size.x) && (ball.transform.position.y <= vec2.y + t_Size.x && ball.transform.position.y >= vec1.y - t_Size.x))    // xは半径なので画面端の時にはターゲットが半分映った時に破壊する
+                if ((ball.transform.position.x <= camMax.x + t_Size.x && ball.transform.position.x >= camMin.x - t_Size.x) && (ball.transform.position.y <= camMax.y + t_Size.x && ball.transform.position.y >= camMin.y - t_Size.x))    // xは半径なので画面端の時にはターゲットが半分映った時に破壊する
                 {
 
                 }
@@ -313,7 +313,7 @@ public class ball_F : MonoBehaviour
             else if (Manager.Game_level == "Practice")
             {
                 ball.GetComponent<SphereCollider>().enabled = true; //球体ターゲットのコライダー
-                if ((ball.transform.position.x <= vec2.x + t_Size.x && ball.transform.position.x >= vec1.x - t_Size.x) && (ball.transform.position.y <= vec2.y + t_Size.x && ball.transform.position.y >= vec1.y - t_Size.x))
+                if ((ball.transform.position.x <= camMax.x + t_Size.x && ball.transform.position.x >= camMin.x - t_Size.x) && (ball.transform.position.y <= camMax.y + t_Size.x && ball.transform.position.y >= camMin.y - t_Size.x))
                 {
 
                 }

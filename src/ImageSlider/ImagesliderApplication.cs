@@ -86,13 +86,13 @@ namespace ImageSlider
                 }
             }
 
-            var trs = thisImage_Number + 1;
-            if (trs >= sliderImageItems.Length)
+            var next_number = thisImage_Number + 1;
+            if (next_number >= sliderImageItems.Length)
             {
-                trs = 0;
+                next_number = 0;
             }
 
-            Set_ImageNumber(trs);
+            Set_ImageNumber(next_number);
         }
 
         private void Set_ImageNumber(int to_number)
@@ -101,17 +101,17 @@ namespace ImageSlider
 
             // Every image is shifted by the x distance between the current image and the target,
             // so the target ends up where the current one was.
-            var fromValue = (Vector3)sliderImageItems[from_number].This_Recttransform.anchoredPosition;
-            var toValue = (Vector3)sliderImageItems[to_number].This_Recttransform.anchoredPosition;
+            var fromValue = sliderImageItems[from_number].This_Recttransform.anchoredPosition;
+            var toValue = sliderImageItems[to_number].This_Recttransform.anchoredPosition;
 
             var diffrence = fromValue.x - toValue.x;
 
             foreach (var image in sliderImageItems)
             {
-                var component = (Vector3)image.This_Recttransform.anchoredPosition;
+                var position = image.This_Recttransform.anchoredPosition;
 
                 var f_Value = new Vector3(image.This_Recttransform.anchoredPosition.x + diffrence, 0);
-                StartCoroutine(image.Move_Enumerator(component.x, f_Value.x, Anima_Time));
+                StartCoroutine(image.Move_Enumerator(position.x, f_Value.x, Anima_Time));
             }
 
             // The index is updated at once, while the coroutines are still running.
