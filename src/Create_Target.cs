@@ -107,11 +107,11 @@ public class Create_Target : MonoBehaviour
     /// <summary>
     /// Fix のターゲットが消えたら、その枠を空ける。
     /// </summary>
-    public void DestroyCreateObject(int num)
+    public void DestroyCreateObject(int slot)
     {
-        if (num >= 0 && num < slots.Length)
+        if (slot >= 0 && slot < slots.Length)
         {
-            slots[num] = null;
+            slots[slot] = null;
         }
         Generate = true;
     }

@@ -29,12 +29,12 @@ public class GazeViewPropaty : MonoBehaviour
         viewToggle.Set_Value(view_flag);
 
 
-        var num = SaveGame.Load<int>("GazeView_Sprite_Num", 0);
+        var saved_Sprite_Num = SaveGame.Load<int>("GazeView_Sprite_Num", 0);
         // The saved icon's button is shown white and the others grey.
         for (int i = 0; i < IconButton.Length; i++)
         {
             Color col;
-            if (i == num)
+            if (i == saved_Sprite_Num)
                 col = new Color(1, 1, 1, 1);
             else
                 col = new Color(0.3f, 0.3f, 0.3f, 1);
@@ -45,14 +45,14 @@ public class GazeViewPropaty : MonoBehaviour
         for (int i = 0; i < IconButton.Length; i++)
         {
             // Copying i gives each listener its own index and not the final loop value.
-            var x = i;
+            var sprite_Num = i;
             IconButton[i].onClick.AddListener(() =>
             {
-                gazeDisplay.Set_Icon(x);
+                gazeDisplay.Set_Icon(sprite_Num);
                 for (int j = 0; j < IconButton.Length; j++)
                 {
                     Color col;
-                    if (x == j)
+                    if (sprite_Num == j)
                         col = new Color(1, 1, 1, 1);
                     else
                         col = new Color(0.3f, 0.3f, 0.3f, 1);
@@ -85,9 +85,9 @@ public class GazeViewPropaty : MonoBehaviour
 
     public void ChangeEnable(int num)
     {
-        bool flag = num == 1 ? true : false;
+        bool view_flag = num == 1 ? true : false;
 
-        viewToggle.Set_Value(flag);
+        viewToggle.Set_Value(view_flag);
     }
 
 

@@ -52,11 +52,11 @@ public class Gaze_Display : MonoBehaviour
         Is_Enable = SaveGame.Load<bool>("GazeView", false);
         canvas.enabled = Is_Enable;
 
-        var num = SaveGame.Load<int>("GazeView_Sprite_Num", 0);
-        move_Icon.GetComponent<Image>().sprite = circle_Icon[num];
+        var sprite_Num = SaveGame.Load<int>("GazeView_Sprite_Num", 0);
+        move_Icon.GetComponent<Image>().sprite = circle_Icon[sprite_Num];
 
         // Icon 0 is drawn at 50x50 and any other icon at 130x130.
-        if (num == 0)
+        if (sprite_Num == 0)
         {
             icon_Transform.sizeDelta = new Vector2(50, 50);
         }

@@ -27,10 +27,10 @@ public class MaterialChangeSample : MonoBehaviour
 
         // Picks a random imported texture. The upper bound is exclusive, so the index is always
         // valid.
-        int num = Random.Range(0, TargetTextureImport.UseTexture.Count);
+        int textureIndex = Random.Range(0, TargetTextureImport.UseTexture.Count);
 
         thisMaterial.shader = Shader.Find("Unlit/Texture");
-        thisMaterial.mainTexture = TargetTextureImport.UseTexture[num];
+        thisMaterial.mainTexture = TargetTextureImport.UseTexture[textureIndex];
 
         // A render queue of 2600 draws this material after ordinary opaque geometry (2000), which
         // is still before 3000.

@@ -2,11 +2,8 @@ using UnityEngine;
 
 public class MaterialTest : MonoBehaviour
 {
-    /// <summary>
-    /// Despite the names, red is magenta (1,0,1) and green is cyan (0,1,1).
-    /// </summary>
-    Color red = new Color(1, 0, 1);
-    Color green = new Color(0, 1, 1);
+    Color magenta = new Color(1, 0, 1);
+    Color cyan = new Color(0, 1, 1);
     Color blue = new Color(0, 0, 1);
 
     Color[] materialColor;
@@ -15,7 +12,7 @@ public class MaterialTest : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        materialColor = new Color[] { red, green, blue };
+        materialColor = new Color[] { magenta, cyan, blue };
         render = GetComponent<Renderer>();
         // Writing to sharedMaterials changes the material asset used by every renderer that shares
         // it. The renderer needs at least two material slots.

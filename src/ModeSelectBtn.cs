@@ -72,12 +72,12 @@ public class ModeSelectBtn : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
         button_Text.text.Split('[');
         Manager.Game_level = modeName;
 
-        string EngText = transform.GetChild(0).GetComponent<TextMeshProUGUI>().text;
-        Debug.Log(EngText);
+        string labelText = transform.GetChild(0).GetComponent<TextMeshProUGUI>().text;
+        Debug.Log(labelText);
 
         // The mode label is the button text before the first '['. With no '[', the whole text is
         // used.
-        Localize.Mode_Text = EngText.Split('[')[0];
+        Localize.Mode_Text = labelText.Split('[')[0];
 
         GetComponent<AudioSource>().PlayOneShot(se);
         // The scene loads straight after PlayOneShot, so the sound may be cut off.

@@ -51,10 +51,10 @@ public class eye_button_easy : MonoBehaviour, IPointerEnterHandler, IPointerExit
         // All difficulties load EasyScene, so the level is carried only in Game_level.
         Manager.Game_level = "Easy";
 
-        var strHP = this.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text;
-        Debug.Log(strHP);
+        var labelText = this.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text;
+        Debug.Log(labelText);
         // This keeps the label text before the first '['. A label with no '[' is kept whole.
-        Localize.Mode_Text = strHP.Split('[')[0];
+        Localize.Mode_Text = labelText.Split('[')[0];
 
         this.GetComponent<AudioSource>().PlayOneShot(se);
         SceneManager.LoadScene("EasyScene");

@@ -48,9 +48,9 @@ public class eye_button_normal : MonoBehaviour, IPointerEnterHandler, IPointerEx
     {
         Manager.Game_level = "Normal";
 
-        var strHP = this.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text;
-        Debug.Log(strHP);
-        Localize.Mode_Text = strHP.Split('[')[0];
+        var labelText = this.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text;
+        Debug.Log(labelText);
+        Localize.Mode_Text = labelText.Split('[')[0];
         
         this.GetComponent<AudioSource>().PlayOneShot(se);
         SceneManager.LoadScene("EasyScene");

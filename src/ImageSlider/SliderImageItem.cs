@@ -27,19 +27,19 @@ namespace ImageSlider
             // ease-in/ease-out shape.
             AnimationCurve animation = new AnimationCurve(new Keyframe(0, from_value), new Keyframe(anima_time, to_value));
 
-            var delta_time = 0.0f;
+            var elapsed_time = 0.0f;
             while (true)
             {
-                delta_time += Time.deltaTime;
+                elapsed_time += Time.deltaTime;
                 // Clamping makes the final frame land exactly on anima_time, so the equality check
                 // below ends the loop.
-                delta_time = Mathf.Clamp(delta_time, 0, anima_time);
+                elapsed_time = Mathf.Clamp(elapsed_time, 0, anima_time);
 
-                Set_Postion(new Vector3(animation.Evaluate(delta_time), 0));
+                Set_Postion(new Vector3(animation.Evaluate(elapsed_time), 0));
 
                 // The last position is set before the loop breaks, so the item ends exactly at
                 // to_value.
-                if (delta_time == anima_time)
+                if (elapsed_time == anima_time)
                 {
                     break;
                 }
