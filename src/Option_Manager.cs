@@ -213,7 +213,7 @@ public class Option_Manager : MonoBehaviour
 
     string balloon_size_key, collision_size_key, lockon_se_key, dwell_time_Sky_key, dwell_time_Dino_key, dwell_time_Invader_key, dwell_time_Pop_key, game_time_Sky_key, game_time_Dino_key, game_time_Invader_key, game_time_Pop_key;
 
-    bool debug_bool_m;
+    bool lastBackMove;
 
     public static bool InputFieldFocused;
 
@@ -514,7 +514,7 @@ public class Option_Manager : MonoBehaviour
         ValueChanged_for_BalloonMode = false;
         ValueChanged_for_LockOnSE = false;
 
-        debug_bool_m = BackMove;
+        lastBackMove = BackMove;
 
         ValueChanged_for_BGM = false;
 
@@ -667,10 +667,10 @@ public class Option_Manager : MonoBehaviour
             Debug.Log("PlayerName: " + PlayerName + "\nPlayerNumber: " + PlayerNumber);
             PlayerChanged();
         }
-        if (debug_bool_m != BackMove)
+        if (lastBackMove != BackMove)
         {
 
-            debug_bool_m = BackMove;
+            lastBackMove = BackMove;
         }
     }
 
@@ -1231,17 +1231,17 @@ public class Option_Manager : MonoBehaviour
             DwellAttension = true;
             // This takes the second Text found under the slider, which is the On/Off label. The
             // child order in the prefab must keep that Text at index 1.
-            Text temp = DwellAttentionSlider.
+            Text onOff_Text = DwellAttentionSlider.
                 GetComponentsInChildren<Text>()[1];
-            temp.text = "On";
-            temp.transform.localPosition = onPos_Toggle;
+            onOff_Text.text = "On";
+            onOff_Text.transform.localPosition = onPos_Toggle;
         }
         else
         {
             DwellAttension = false;
-            Text temp = DwellAttentionSlider.GetComponentsInChildren<Text>()[1];
-            temp.text = "Off";
-            temp.transform.localPosition = offPos_Toggle;
+            Text onOff_Text = DwellAttentionSlider.GetComponentsInChildren<Text>()[1];
+            onOff_Text.text = "Off";
+            onOff_Text.transform.localPosition = offPos_Toggle;
         }
         SaveProcessClass.Set_Value(DwellAttention_Key, DwellAttension.ToString());
     }
@@ -1305,7 +1305,7 @@ public class Option_Manager : MonoBehaviour
     //小数第2位以下を切り捨て（float の誤差で 2.2 が 2.1999998 になっても一段落とさない）
     private float Rounding(float num)
     {
-        return ((int)(num * 10 + 0.001f) / (float)10);
+        return ((int)(num * 10 + 0.001f) / 10f);
     }
 
     /// <summary>
@@ -1903,16 +1903,16 @@ public class Option_Manager : MonoBehaviour
         if (gazeTraceEnable_Slider.value == 0)
         {
             GazeTrace_Flag = false;
-            Text temp = gazeTraceEnable_Slider.GetComponentInChildren<Text>();
-            temp.text = "Off";
-            temp.gameObject.transform.localPosition = offPos;
+            Text onOff_Text = gazeTraceEnable_Slider.GetComponentInChildren<Text>();
+            onOff_Text.text = "Off";
+            onOff_Text.gameObject.transform.localPosition = offPos;
         }
         else
         {
             GazeTrace_Flag = true;
-            Text temp = gazeTraceEnable_Slider.GetComponentInChildren<Text>();
-            temp.text = "On";
-            temp.gameObject.transform.localPosition = onPos;
+            Text onOff_Text = gazeTraceEnable_Slider.GetComponentInChildren<Text>();
+            onOff_Text.text = "On";
+            onOff_Text.gameObject.transform.localPosition = onPos;
         }
         SaveGame.Save<float>(gazeTraceEnable_Key, gazeTraceEnable_Slider.value);
         FindObjectOfType<GazeLinkLine_Create>().StateReset_Method();
@@ -2010,7 +2010,7 @@ public class Option_Manager : MonoBehaviour
     /// </summary>
     public void Langage_Switch_Dropdown(Langage langage)
     {
-        int tempNum = gazeTraceColor_Dropdown.value;
+        int colorNum = gazeTraceColor_Dropdown.value;
         string[] gazeTraceOptionArray = new string[key_GazeTrace_Dropdown.Length];
         string langageKey = "";
         if (langage == Langage.English)
@@ -2035,7 +2035,7 @@ public class Option_Manager : MonoBehaviour
         }
         gazeTraceColor_Dropdown.AddOptions(optionDataNew);
         gazeTraceColor_Dropdown.captionImage.color = colors[gazeTraceColor_Dropdown.value];
-        gazeTraceColor_Dropdown.value = tempNum;
+        gazeTraceColor_Dropdown.value = colorNum;
     }
 
     /// <summary>
