@@ -163,8 +163,9 @@ public class EP_ExeAwake : MonoBehaviour
             else if (output_line == "StartUp")
             {
                 // Answers a StartUp line with mouse_off, keeping gaze control off; written on the
-                // main thread, as every other command is, so that two writes never meet.
-                main_thread.Post(_ => cmdprocess.StandardInput.WriteLine("mouse_off"), null);
+                // main thread, as every other command is, so that two writes never meet; none is
+                // written once the game has quit and the helper is gone.
+                main_thread.Post(_ => cmdprocess?.StandardInput.WriteLine("mouse_off"), null);
             }
             else if (output_line.Contains("EyeMoTMouse"))
             {

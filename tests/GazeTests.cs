@@ -99,6 +99,18 @@ public class GazeTests
         }
     }
 
+    [Fact]
+    public void AStartUpLineThatComesJustBeforeAQuitLeavesNoError()
+    {
+        using (var game = new Game())
+        {
+            // "No!" (the answer to the first mouse_off) follows StartUp, so its reply is posted; the quit comes with no frame between.
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => game.Log.Contains("No!"), 10000));
+            game.Run("quit");
+            Assert.DoesNotContain("Exception", game.Log);
+        }
+    }
+
     const string Good = "EyeMoTMouse@EyePos@1@Valid@-30@4@550@Valid@30@4@550#EyeMoTMouse@HeadPos@1@Valid@0@4@550#";
 
     [Fact]
